@@ -238,7 +238,7 @@ namespace UnityEngine
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == this || p == parentT && p != null) return;
+			if (ReferenceEquals(p, this) || ReferenceEquals(p, parentT)) return;
 			for (Transform a = p; a != null; a = a.parentT)
 				if (a == this) throw new InvalidOperationException("SetParent would make a cycle");
 			Vector3 world = position;
@@ -306,6 +306,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float until;
+		internal int frame;
 		internal bool done;
 	}
 

@@ -86,7 +86,12 @@ namespace UnityEngine
 			Time.frames++;
 			List<MonoBehaviour> mbs = Behaviours();
 			foreach (MonoBehaviour m in mbs)
-				if (Runs(m) && !m.started) { m.started = true; Call(m, "Start"); }
+				if (Runs(m) && !m.started)
+				{
+					AwakeOne(m);
+					m.started = true;
+					Call(m, "Start");
+				}
 			if (Time.dt > 0)
 			{
 				fixedAcc += Math.Min(Time.dt, 1f / 3f);
@@ -109,7 +114,7 @@ namespace UnityEngine
 				if (Runs(m) && m.started) Call(m, "LateUpdate");
 			foreach (Coroutine r in routines.ToArray())
 			{
-				if (r.done) continue;
+				if (r.done || r.frame == Time.frames) continue;
 				if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) r.done = true;
 				else if (Ready(r)) Advance(r);
 			}
@@ -174,7 +179,8 @@ namespace UnityEngine
 
 		// ---- messages, awake, destroy, clone ----
 
-		/// <summary>Calls a message method (public or private, declared on the behaviour's own types) if it has one.</summary>
+		/// <summary>Calls a message method (public or private, declared on the behaviour's own types) if it has one;
+		/// one that returns an IEnumerator (e.g. IEnumerator Start()) runs as a coroutine.</summary>
 		internal static void Call(MonoBehaviour m, string name, object arg = null)
 		{
 			Type type = m.GetType();
@@ -187,7 +193,8 @@ namespace UnityEngine
 			}
 			if (mi == null) return;
 			object[] args = mi.GetParameters().Length == 1 ? new[] { arg } : null;
-			mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
+			object ret = mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null);
+			if (ret is IEnumerator e) StartRoutine(m, e);
 		}
 
 		internal static void AwakeOne(Component c)
@@ -297,9 +304,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs the routine to its next yield; a yielded IEnumerator runs nested, at once.</summary>
+		/// <summary>Runs the routine to its next yield; a yielded IEnumerator runs nested, at once. A routine resumes at
+		/// most once a frame, so one started during a frame first resumes in the next.</summary>
 		static void Advance(Coroutine r)
 		{
+			r.frame = Time.frames;
 			while (r.stack.Count > 0 && !r.done)
 			{
 				IEnumerator e = r.stack.Peek();
