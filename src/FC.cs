@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Common;
-using Sproto;
 using System.Reflection;
 
 namespace hotfix

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Common;
-using Sproto;
 
 namespace hotfix
 {

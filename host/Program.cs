@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Does Unity's part for the game: builds the scene, adds ILManager, runs frames, and takes one
+/// command a line from stdin: show, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
+/// </summary>
+public static class Program
+{
+	public static GameObject Boot()
+	{
+		GameObject ui = new GameObject("UIRoot");
+		GameObject scene = new GameObject("SceneRoot");
+		GameObject camera = new GameObject("Main Camera");
+		camera.AddComponent<Camera>();
+		GameObject sound = new GameObject("Sound");
+		GameObject go = new GameObject("ILManager");
+		ILManager il = go.AddComponent<ILManager>();
+		il.uiRoot = ui;
+		il.sceneRoot = scene;
+		il.soundRoot = sound;
+		return ui;
+	}
+
+	public static void Main()
+	{
+		GameCommon.onmsg = msg => Console.WriteLine("msg: " + msg);
+		GameObject ui = Boot();
+		Engine.Step(30);
+		Console.WriteLine(Engine.Dump(ui));
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) continue;
+			bool done = true;
+			switch (w[0])
+			{
+				case "quit": return;
+				case "show": Console.WriteLine(Engine.Dump(ui)); continue;
+				case "click": done = w.Length > 1 && Engine.Click(w[1]); break;
+				case "type": done = w.Length > 2 && Engine.Type(w[1], w[2]); break;
+				case "touch": Engine.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
+				case "release": Engine.Release(); break;
+				case "step": Engine.Step(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
+				default: Console.WriteLine("commands: show, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
+			}
+			if (!done) Console.WriteLine("no active " + (w.Length > 1 ? w[1] : "node"));
+			Engine.Step(30);
+		}
+	}
+}

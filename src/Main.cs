@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace hotfix
+{
+	/// <summary>
+	/// The hotfix entry class that ILManager calls: start once, then update each frame and
+	/// fixedUpdate each physics step.
+	/// </summary>
+	public class Main
+	{
+		public static void start()
+		{
+			FView.setRoot(ILManager.Instance.uiRoot);
+			FScene.setRoot(ILManager.Instance.sceneRoot);
+			FSound.init(ILManager.Instance.soundRoot);
+			Http.init(GameCommon.url);
+			TableLoading.init(GameCommon.res);
+
+			FView.register(new Ctrl_Login());
+
+			FView.open("Ctrl_Login");
+		}
+
+		public static void update(float deltaTime)
+		{
+			FView.run(deltaTime);
+			MsgManager.run(deltaTime);
+			FSound.run(deltaTime);
+		}
+
+		public static void fixedUpdate(float deltaTime)
+		{
+			FView.fixedrun(deltaTime);
+		}
+	}
+}
