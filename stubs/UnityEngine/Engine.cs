@@ -132,6 +132,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Whether a web request is in flight.</summary>
+		public static bool Busy
+		{
+			get { lock (inFlight) return inFlight.Count > 0; }
+		}
+
 		public static void Step(int frames, float dt = 1f / 60f)
 		{
 			for (int i = 0; i < frames; i++) Frame(dt);
