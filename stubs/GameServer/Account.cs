@@ -36,8 +36,11 @@ namespace GameServer
 		public int Lock;
 		public int Color;
 		public int Lv;
+		/// <summary>Stats and enchants: only those not 0 are sent.</summary>
+		[JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingDefault)]
 		public int HP, Regeneration, DEF, Speed, ADSpeed, APSpeed, ADScale, APScale, AddBlock, Crit, CritValue,
 			Repel, Impale, Spirit, AddExp, AddGold, Lucky, B_Speed, C_Scale, Hit;
+		[JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingDefault)]
 		public int FmId1, FmId2, FmId3, FmId4, FmId5, FmIValue1, FmIValue2, FmIValue3, FmIValue4, FmIValue5;
 	}
 

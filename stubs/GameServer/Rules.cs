@@ -354,8 +354,9 @@ namespace GameServer
 
 		int UnlockHero(Dictionary<string, string> f, JsonObject d)
 		{
+			// Row 0 of Table_Player is the template hero, never listed by Ctrl_Job.
 			Row t = Tables.Get(Tables.Player, FI(f, "id"));
-			if (t == null || Account.playerlist.Exists(p => p.TID == t.ID) || Account.user.gold < t.I("OpenkPrice")) return 1;
+			if (t == null || t == Tables.List(Tables.Player)[0] || Account.playerlist.Exists(p => p.TID == t.ID) || Account.user.gold < t.I("OpenkPrice")) return 1;
 			Account.user.gold -= t.I("OpenkPrice");
 			Player np = new Player { UID = Account.NewUID(), TID = t.ID, equiplist = new List<int>(new int[SlotType.Length]) };
 			Account.playerlist.Add(np);
