@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +27,7 @@ public static class Program
 	{
 		GameCommon.onmsg = msg => Console.WriteLine("msg: " + msg);
 		GameObject ui = Boot();
-		Engine.Step(30);
+		Run(30);
 		Console.WriteLine(Engine.Dump(ui));
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -42,11 +43,21 @@ public static class Program
 				case "type": done = w.Length > 2 && Engine.Type(w[1], w[2]); break;
 				case "touch": Engine.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
 				case "release": Engine.Release(); break;
-				case "step": Engine.Step(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
+				case "step": Run(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
 				default: Console.WriteLine("commands: show, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
 			}
 			if (!done) Console.WriteLine("no active " + (w.Length > 1 ? w[1] : "node"));
-			Engine.Step(30);
+			Run(30);
+		}
+	}
+
+	/// <summary>Runs frames at 60 a second, and on until the server has answered.</summary>
+	static void Run(int frames)
+	{
+		for (int i = 0; i < frames || Engine.Busy && i < 600; i++)
+		{
+			Engine.Frame();
+			Thread.Sleep(16);
 		}
 	}
 }

@@ -4,6 +4,30 @@ using UnityEngine;
 
 namespace hotfix
 {
+    public class Logic_Hero
+    {
+        /// <summary>
+        /// The mastery level reached with allsld mastery (the last Table_EXlvlup row whose HJ it
+        /// reaches), the mastery past it and the mastery that level needs for the next.
+        /// </summary>
+        public static HeroLVAndSLD getHeroLVAndSLD(int allsld)
+        {
+            HeroLVAndSLD data = new HeroLVAndSLD();
+            data.allsld = allsld;
+            List<TableBase> list = TableData.getTableList(TableNames.Table_EXlvlup);
+            data.lvmax = list.Count;
+            for (int i = 0; i < list.Count; i++)
+            {
+                Table_EXlvlup table = list[i] as Table_EXlvlup;
+                if (allsld < table.HJ) break;
+                data.lv = table.ID;
+                data.sld = allsld - table.HJ;
+                data.sldmax = table.SJSXSLD;
+            }
+            return data;
+        }
+    }
+
     /// <summary>
     /// Level and sld values for a hero, with their caps and running total.
     /// </summary>

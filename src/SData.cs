@@ -195,4 +195,11 @@ namespace hotfix
 		public int progress;
 		public int done;
 	}
+
+	/// <summary>A skill's enhancement: its id and level, changed by name through Logic.changeSkillProperty.</summary>
+	public class SData_SkillEnhance
+	{
+		public int Skill_ID;
+		public int Skill_Lv;
+	}
 }
