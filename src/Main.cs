@@ -17,6 +17,8 @@ namespace hotfix
 			TableLoading.init(GameCommon.res);
 
 			FView.register(new Ctrl_Login());
+			FView.register(new Ctrl_Black());
+			FView.register(new Ctrl_Home());
 
 			FView.open("Ctrl_Login");
 		}
