@@ -19,6 +19,10 @@ namespace hotfix
 			FView.register(new Ctrl_Login());
 			FView.register(new Ctrl_Black());
 			FView.register(new Ctrl_Home());
+			FView.register(new Ctrl_News());
+			FView.register(new Ctrl_NewsServerClose());
+			FView.register(new Ctrl_AddTili());
+			FView.register(new Ctrl_Loading());
 
 			FView.open("Ctrl_Login");
 		}

@@ -15,13 +15,14 @@ public class Game
 	public Server server;
 	public GameObject ui;
 
-	public Game(int channel = 0, Server server = null)
+	/// <summary>dataPath: the folder of the local files, new and empty when null.</summary>
+	public Game(int channel = 0, Server server = null, string dataPath = null)
 	{
 		this.server = server ?? new Server();
 		int port = this.server.Port > 0 ? this.server.Port : this.server.Start();
 		GameCommon.url = GameCommon.res = "http://127.0.0.1:" + port + "/";
 		GameCommon.channel = channel;
-		HotBagConfig.DataPath = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")) + "/";
+		HotBagConfig.DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")) + "/";
 		ui = Program.Boot();
 		Idle();
 	}

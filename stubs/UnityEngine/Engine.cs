@@ -339,11 +339,21 @@ namespace UnityEngine
 		/// <summary>Like Find, ignoring active state.</summary>
 		public static GameObject FindAny(string name) { return FindIn(name, false, null); }
 
+		/// <summary>name may be a path "View_X/Button1": the node must lie under an ancestor of each earlier name.</summary>
 		static GameObject FindIn(string name, bool activeOnly, Func<GameObject, bool> ok)
 		{
+			string[] path = name.Split('/');
 			foreach (GameObject g in All(activeOnly))
-				if (!g.dying && !Dying(g) && g.name == name && (ok == null || ok(g))) return g;
+				if (!g.dying && !Dying(g) && g.name == path[path.Length - 1] && Under(g, path) && (ok == null || ok(g))) return g;
 			return null;
+		}
+
+		static bool Under(GameObject g, string[] path)
+		{
+			int i = path.Length - 2;
+			for (Transform t = g.rt.parentT; t != null && i >= 0; t = t.parentT)
+				if (t.go.name == path[i]) i--;
+			return i < 0;
 		}
 
 		static bool Dying(GameObject g)
