@@ -19,6 +19,8 @@ namespace hotfix
 			FView.register(new Ctrl_Login());
 			FView.register(new Ctrl_Black());
 			FView.register(new Ctrl_Home());
+			FView.register(new Ctrl_Employ());
+			FView.register(new Ctrl_EmployGet());
 			FView.register(new Ctrl_News());
 			FView.register(new Ctrl_NewsServerClose());
 			FView.register(new Ctrl_AddTili());
