@@ -17,6 +17,7 @@ namespace HotBag
 
 		public static void saveTable(string path, SerializableTableAll table)
 		{
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllText(path, JsonSerializer.Serialize(table, options));
 		}
 

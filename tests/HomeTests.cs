@@ -1,4 +1,7 @@
+using System.IO;
 using hotfix;
+using HotBag;
+using UnityEngine;
 using Xunit;
 
 public class HomeTests
@@ -15,5 +18,93 @@ public class HomeTests
 		Assert.Equal("1000", game.Text("Textgold"));
 		Assert.Equal("30/30", game.Text("Textenergy"));
 		Assert.Single(GData.playerlist);
+	}
+
+	[Fact]
+	public void NewsTabsShowTheTwoTexts() => Isolated.Run(NewsTabsShowTheTwoTextsBody);
+
+	static void NewsTabsShowTheTwoTextsBody()
+	{
+		Game game = new Game();
+		game.Login();
+		string dir = Path.Combine(game.server.DataDir, "NEWS");
+		Assert.True(game.IsOpen("Ctrl_News"));
+		Assert.Equal(File.ReadAllText(Path.Combine(dir, "UPDATE.txt")), game.Text("Content"));
+		Assert.True(Engine.Click("View_News/Button2"));
+		game.Idle();
+		Assert.Equal(File.ReadAllText(Path.Combine(dir, "HISTORY.txt")), game.Text("Content"));
+		game.Click("Button_back");
+		Assert.False(game.IsOpen("Ctrl_News"));
+	}
+
+	[Fact]
+	public void EnergyBoughtByAdRaisesIt() => Isolated.Run(EnergyBoughtByAdRaisesItBody);
+
+	static void EnergyBoughtByAdRaisesItBody()
+	{
+		Game game = new Game();
+		game.server.Account.user.energy = 10;
+		game.Login();
+		Assert.Equal("10/30", game.Text("Textenergy"));
+		game.Click("ButtonAddTili");
+		Assert.Contains("3/3", game.Text("Textbuycount"));
+		Assert.True(Engine.Click("View_AddTili/Button1"));
+		game.Idle();
+		Assert.Equal("20/30", game.Text("Textenergy"));
+		Assert.Equal(2, GData.user.energyBuyCount);
+		Assert.False(game.IsOpen("Ctrl_AddTili"));
+	}
+
+	[Fact]
+	public void FullEnergyIsNotBought() => Isolated.Run(FullEnergyIsNotBoughtBody);
+
+	static void FullEnergyIsNotBoughtBody()
+	{
+		Game game = new Game();
+		game.Login();
+		game.Click("ButtonAddTili");
+		Assert.True(Engine.Click("View_AddTili/Button1"));
+		game.Idle();
+		Assert.Equal("体力值已满", game.Text("Textmsg"));
+		Assert.Equal(3, game.server.Account.user.energyBuyCount);
+	}
+
+	[Fact]
+	public void EnergyRefreshesWhenItsTimeRunsOut() => Isolated.Run(EnergyRefreshesWhenItsTimeRunsOutBody);
+
+	static void EnergyRefreshesWhenItsTimeRunsOutBody()
+	{
+		Game game = new Game();
+		game.server.Account.user.energy = 10;
+		game.Login();
+		// The server's period started 299 s ago: one second on, a point is due.
+		game.server.Account.energyStamp -= 299;
+		GData.user.etime = 1;
+		Engine.Step(130);
+		game.Idle();
+		Assert.Equal("11/30", game.Text("Textenergy"));
+	}
+
+	[Fact]
+	public void TablesLoadByDownloadAndFromTheSerializedFile() => Isolated.Run(TablesLoadByDownloadAndFromTheSerializedFileBody);
+
+	static void TablesLoadByDownloadAndFromTheSerializedFileBody()
+	{
+		Common.mode = 2;
+		Game game = new Game();
+		game.Login();
+		Assert.Equal(4, TableData.getTableList(TableNames.Table_Player).Count);
+
+		// The serialized file of the loaded tables, with a hero renamed, is what mode 3 reads.
+		(TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name = "改名";
+		SerializableTableAll all = TableLogic.exportTableData();
+		GameSaveData.saveTable(HotBagConfig.DataPath + Common.tableconfig, all);
+		(TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name = "";
+		Common.mode = 3;
+		bool done = false;
+		TableLoading.loadTable(r => done = r == 0);
+		Assert.True(Engine.RunUntil(() => done, 100));
+		Assert.Equal("改名", (TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name);
+		Assert.Equal(4, TableData.getTableList(TableNames.Table_Player).Count);
 	}
 }
