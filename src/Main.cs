@@ -19,6 +19,11 @@ namespace hotfix
 			FView.register(new Ctrl_Login());
 			FView.register(new Ctrl_Black());
 			FView.register(new Ctrl_Home());
+			FView.register(new Ctrl_Equip());
+			FView.register(new Ctrl_EquipCK());
+			FView.register(new Ctrl_EquipContrast());
+			FView.register(new Ctrl_EquipPropertyDir());
+			FView.register(new Ctrl_Tooltip());
 			FView.register(new Ctrl_Employ());
 			FView.register(new Ctrl_EmployGet());
 			FView.register(new Ctrl_News());

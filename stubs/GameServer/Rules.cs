@@ -232,11 +232,11 @@ namespace GameServer
 			return 0;
 		}
 
-		/// <summary>1301: puts item equipid on the hero at slot position (taking it off whoever wore it), or empties the slot when equipid is 0.</summary>
+		/// <summary>1301: puts item equipid on the hero at slot position (from 1, as the client's Ctrl_EquipNode.pos; taking it off whoever wore it), or empties the slot when equipid is 0.</summary>
 		int Wear(Dictionary<string, string> f)
 		{
 			Player p = Account.GetPlayer(FI(f, "playerid"));
-			int pos = FI(f, "position");
+			int pos = FI(f, "position") - 1;
 			if (p == null || pos < 0 || pos >= SlotType.Length) return 1;
 			while (p.equiplist.Count < SlotType.Length) p.equiplist.Add(0);
 			int uid = FI(f, "equipid");
