@@ -1,3 +1,4 @@
+using System;
 using LitJson;
 using UnityEngine;
 
@@ -14,11 +15,14 @@ namespace hotfix
                 {
                     SData_Player player = new SData_Player();
                     player.init(list1[i]);
+                    player.initTable();
                     // Appends without clearing or checking for duplicates, so the same reply
                     // decoded twice adds the heroes twice.
                     GData.playerlist.Add(player);
                 }
             }
+            if (value.ContainsKey("Gold"))
+                GData.user.gold = Convert.ToInt32(value["Gold"].ToString());
         }
     }
 }
