@@ -69,8 +69,11 @@ public class HeroTests
 		Assert.Equal(7, GData.nprlist.Count);
 		Assert.Equal(0, GData.nprlist.Find(k => k.ID == 7).progress);
 
+		// One at a time: replies of requests sent together may come back in any order.
 		Logic_NewPlayerReward.changeEvent(7, new List<int> { 102, 1, 30 });
+		game.Idle();
 		Logic_NewPlayerReward.changeEvent(NewPlayerMissionRewardList.EventType.skillupgrade, new List<int> { 2010001 });
+		game.Idle();
 		Logic_NewPlayerReward.changeEvent(2, new List<int> { 101, 3 });
 		game.Idle();
 		Assert.Equal(1, game.server.Account.tasks.Find(k => k.ID == 7).done);
