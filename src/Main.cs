@@ -19,6 +19,7 @@ namespace hotfix
 			FView.register(new Ctrl_Login());
 			FView.register(new Ctrl_Black());
 			FView.register(new Ctrl_Home());
+			FView.register(new Ctrl_Job());
 			FView.register(new Ctrl_Hero());
 			FView.register(new Ctrl_JobInfo());
 			FView.register(new Ctrl_Equip());

@@ -4,6 +4,109 @@ using Xunit;
 
 public class HeroTests
 {
+	/// <summary>Taps the hero card at index i of the open hero list.</summary>
+	static void Pick(Game game, int i)
+	{
+		((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist[i].Button1.onClick.Invoke();
+		game.Idle();
+	}
+
+	[Fact]
+	public void HeroListShowsOwnedAndLocked() => Isolated.Run(HeroListShowsOwnedAndLockedBody);
+
+	static void HeroListShowsOwnedAndLockedBody()
+	{
+		Game game = new Game();
+		game.Login();
+		game.Click("ButtonJob");
+		List<Ctrl_JobNode> nodes = ((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist;
+		Assert.Equal(new[] { "游侠", "法师", "骑士" }, nodes.ConvertAll(n => n.Texttitle.text));
+		Assert.Equal("装备等级：1", nodes[0].Textlv.text);
+		Assert.Contains("尚未解锁", nodes[1].Textlv.text);
+		Assert.Contains("连珠箭", game.Text("Textuse"));
+		Assert.True(game.Shows("ButtonStart"));
+		Assert.False(game.Shows("Buttonjiesuo"));
+
+		Pick(game, 2);
+		Assert.Contains("破空斩", game.Text("Textuse"));
+		Assert.Equal("2000", game.Text("Textjb"));
+		Assert.False(game.Shows("ButtonInfo"));
+		Pick(game, 0);
+		game.Click("ButtonInfo");
+		Assert.True(game.IsOpen("Ctrl_Equip"));
+		Assert.Same(GData.playerlist[0], GData.useRole);
+	}
+
+	[Fact]
+	public void UnlockHeroWithGold() => Isolated.Run(UnlockHeroWithGoldBody);
+
+	static void UnlockHeroWithGoldBody()
+	{
+		Game game = new Game();
+		game.Login();
+		game.Click("ButtonJob");
+		Pick(game, 1);
+		game.Click("Buttonjiesuo");
+		Assert.Equal(500, game.server.Account.user.gold);
+		Assert.Equal(500, GData.user.gold);
+		Assert.Equal("500", game.Text("Textgold"));
+		Assert.Equal(102, GData.playerlist[1].TID);
+		Assert.Equal(102, game.server.Account.playerlist[1].TID);
+		Assert.True(game.Shows("ButtonStart"));
+		Assert.Equal("装备等级：0", ((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist[1].Textlv.text);
+		game.Idle();
+		Assert.Equal(1, game.server.Account.tasks.Find(k => k.ID == 6).done);   // new-player task: unlock a hero
+	}
+
+	[Fact]
+	public void UnlockHeroRefusedWithTooLittleGold() => Isolated.Run(UnlockHeroRefusedWithTooLittleGoldBody);
+
+	static void UnlockHeroRefusedWithTooLittleGoldBody()
+	{
+		Game game = new Game();
+		game.Login();
+		game.Click("ButtonJob");
+		Pick(game, 2);
+		game.Click("Buttonjiesuo");
+		Assert.Equal("金币不足", game.Text("Textmsg"));
+		Assert.Single(game.server.Account.playerlist);
+
+		// The client believes it has the gold, the server does not.
+		GData.user.gold = 5000;
+		game.Click("Buttonjiesuo");
+		Assert.Single(game.server.Account.playerlist);
+		Assert.Single(GData.playerlist);
+		Assert.Equal(1000, game.server.Account.user.gold);
+		Assert.True(game.Shows("Buttonjiesuo"));
+	}
+
+	/// <summary>Hero 103 marked as a test hero; bagtype decides whether the list shows it.</summary>
+	static List<Ctrl_JobNode> ListWithTestHero(int bagtype)
+	{
+		Game game = new Game();
+		game.Login();
+		GameCommon.bagtype = bagtype;
+		((Table_Player)TableData.getTableData(TableNames.Table_Player, 103)).IsTestMode = 1;
+		game.Click("ButtonJob");
+		return ((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist;
+	}
+
+	[Fact]
+	public void TestHeroesListedOnlyWithBagtype1() => Isolated.Run(TestHeroesListedOnlyWithBagtype1Body);
+
+	static void TestHeroesListedOnlyWithBagtype1Body()
+	{
+		Assert.Equal(3, ListWithTestHero(1).Count);
+	}
+
+	[Fact]
+	public void TestHeroesHiddenOtherwise() => Isolated.Run(TestHeroesHiddenOtherwiseBody);
+
+	static void TestHeroesHiddenOtherwiseBody()
+	{
+		Assert.Equal(new List<int> { 101, 102 }, ListWithTestHero(0).ConvertAll(n => n.tid));
+	}
+
 	[Fact]
 	public void UnlockEvolutionWithGoldAndMastery() => Isolated.Run(UnlockEvolutionWithGoldAndMasteryBody);
 
