@@ -77,8 +77,8 @@ public class HomeTests
 		Game game = new Game();
 		game.server.Account.user.energy = 10;
 		game.Login();
-		// The server's period started 299 s ago: one second on, a point is due.
-		game.server.Account.energyStamp -= 299;
+		// The server's period is over; the client asks when its own count runs out.
+		game.server.Account.energyStamp -= 300;
 		GData.user.etime = 1;
 		Engine.Step(130);
 		game.Idle();
