@@ -9,14 +9,12 @@ using Xunit;
 /// </summary>
 public class EquipTests
 {
-	/// <summary>Home, then the hero's gear as Ctrl_Job's ButtonInfo opens it (Ctrl_Job is not in the build yet).</summary>
+	/// <summary>Home, hero list (the owned Ranger is picked first), then his gear.</summary>
 	static void OpenEquip(Game game)
 	{
-		GData.useRole = GData.playerlist[0];
-		Ctrl_Equip.openType = 2;
-		FView.close("Ctrl_Home");
-		FView.open("Ctrl_Equip");
-		game.Idle();
+		game.Click("ButtonJob");
+		game.Click("ButtonInfo");
+		Assert.True(game.IsOpen("Ctrl_Equip"));
 	}
 
 	static Player Hero(Game game)
@@ -56,6 +54,10 @@ public class EquipTests
 		game.Click("View_EquipContrast/Buttonclose");
 		Assert.False(game.IsOpen("Ctrl_EquipContrast"));
 		Assert.Equal("", game.Text("Equip1/TextLv"));
+
+		// Opened from the hero list, it goes back there.
+		game.Click("View_Equip/Buttonclose");
+		Assert.True(game.IsOpen("Ctrl_Job"));
 	}
 
 	[Fact]
