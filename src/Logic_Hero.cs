@@ -26,6 +26,18 @@ namespace hotfix
             }
             return data;
         }
+
+        /// <summary>
+        /// Whether the hero in battle has the evolution's recipe: its main skill at level ZJNYQDJ
+        /// or more and both passives (a 0 passive is not needed).
+        /// </summary>
+        public static bool canSuperSkillLvUp(BC_Player player, Table_Evolution evo)
+        {
+            BattlePlayerSkill main = player.getBPSkill(evo.JHPFZJN);
+            if (main == null || main.lv < evo.ZJNYQDJ) return false;
+            if (evo.JHPFBD1 > 0 && player.getBPSkill(evo.JHPFBD1) == null) return false;
+            return evo.JHPFBD2 <= 0 || player.getBPSkill(evo.JHPFBD2) != null;
+        }
     }
 
     /// <summary>

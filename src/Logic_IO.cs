@@ -45,6 +45,14 @@ namespace hotfix
 			olddata = null;
 			if (File.Exists(savepath)) File.Delete(savepath);
 		}
+
+		/// <summary>Saves the running battle after the boss of factory mfid fell, for this version and user.</summary>
+		public static void save(BattleManager battle, int mfid)
+		{
+			olddata = new BattleSave { version = Common.savedataversion, userid = GData.user.userid };
+			Directory.CreateDirectory(HotBagConfig.DataPath);
+			File.WriteAllText(savepath, JsonSerializer.Serialize(olddata, options));
+		}
 	}
 
 	/// <summary>An unfinished battle as Logic_IO keeps it, for the version and user that saved it.</summary>

@@ -33,6 +33,10 @@ namespace hotfix
 			FView.register(new Ctrl_NewsServerClose());
 			FView.register(new Ctrl_AddTili());
 			FView.register(new Ctrl_Loading());
+			FView.register(new Ctrl_Level());
+			FView.register(new Ctrl_LevelInfo());
+			FView.register(new Ctrl_Battle());
+			FView.register(new Ctrl_Yaogan());
 
 			FView.open("Ctrl_Login");
 		}
