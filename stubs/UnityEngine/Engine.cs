@@ -339,12 +339,15 @@ namespace UnityEngine
 		/// <summary>Like Find, ignoring active state.</summary>
 		public static GameObject FindAny(string name) { return FindIn(name, false, null); }
 
-		/// <summary>name may be a path "View_X/Button1": the node must lie under an ancestor of each earlier name.</summary>
+		/// <summary>name may be a path "View_X/Button1": the node must lie under an ancestor of each earlier name;
+		/// "Button1#2" is the second such node.</summary>
 		static GameObject FindIn(string name, bool activeOnly, Func<GameObject, bool> ok)
 		{
+			int k = name.LastIndexOf('#'), count = 1;
+			if (k > 0 && int.TryParse(name.Substring(k + 1), out count)) name = name.Substring(0, k);
 			string[] path = name.Split('/');
 			foreach (GameObject g in All(activeOnly))
-				if (!g.dying && !Dying(g) && g.name == path[path.Length - 1] && Under(g, path) && (ok == null || ok(g))) return g;
+				if (!g.dying && !Dying(g) && g.name == path[path.Length - 1] && Under(g, path) && (ok == null || ok(g)) && --count <= 0) return g;
 			return null;
 		}
 
