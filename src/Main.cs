@@ -37,6 +37,10 @@ namespace hotfix
 			FView.register(new Ctrl_LevelInfo());
 			FView.register(new Ctrl_Battle());
 			FView.register(new Ctrl_Yaogan());
+			FView.register(new Ctrl_Kaiju());
+			FView.register(new Ctrl_SuperSkill());
+			FView.register(new Ctrl_Lose());
+			FView.register(new Ctrl_Win());
 
 			FView.open("Ctrl_Login");
 		}

@@ -253,4 +253,25 @@ public class BattleTests
 		Assert.Equal(2, battle.player.getBPSkill(10100).lv);
 		Assert.Equal("2级", game.Text("View_skillnodeZ1/TextLv"));
 	}
+
+	[Fact]
+	public void TheSecondRunOffersAStartSkillForAnAd() => Isolated.Run(TheSecondRunOffersAStartSkillForAnAdBody);
+
+	static void TheSecondRunOffersAStartSkillForAnAdBody()
+	{
+		Game game = new Game();
+		game.server.Account.user.mapInCount = 1;
+		game.Login();
+		BattleManager battle = Start(game);
+		Assert.True(game.IsOpen("Ctrl_Kaiju"));
+		float time = battle.info.gametime;
+		Engine.Step(30);
+		Assert.Equal(time, battle.info.gametime);
+		game.Click("View_lvupskill2/ButtonSkill");
+		game.Click("ButtonYes");
+		Assert.False(game.IsOpen("Ctrl_Kaiju"));
+		Assert.True(battle.info.gametime > time);
+		Assert.Equal(7f, battle.player.property.Regeneration);
+		Assert.Equal("1级", game.Text("View_skillnodeB1/TextLv"));
+	}
 }
