@@ -56,10 +56,9 @@ public class BattleTests
 		game.Login();
 		game.Click("ButtonJob");
 		game.Click("View_Job/ButtonStart");
-		Ctrl_Level level = (Ctrl_Level)FView.getView("Ctrl_Level");
-		Assert.True(level.nodelist[1].Imagelock.gameObject.activeSelf);
-		level.nodelist[1].btn.onClick.Invoke();
-		game.Idle();
+		Assert.True(game.Shows("View_LevelNode/Imagelock"));
+		Assert.Equal("尚未解锁", game.Text("View_LevelNode/Textlock"));
+		game.Click("View_LevelNode/ImageIcon#2");
 		Assert.Contains("地图还未开启！", game.Screen);
 		Assert.False(game.IsOpen("Ctrl_LevelInfo"));
 		game.Click("View_LevelNode/ImageIcon");
@@ -150,9 +149,9 @@ public class BattleTests
 		Assert.DoesNotContain(battle.monsters, m => m.table.ID != 3001);
 		Assert.InRange(battle.monsters.Count, 1, 20);
 		RunTo(battle, 19.9f);
-		int bats = battle.monsters.Count(m => m.table.ID == 3002);
+		Assert.DoesNotContain(battle.monsters, m => m.property.MFID == 1003);
 		RunTo(battle, 20.1f);
-		Assert.Equal(bats + 8, battle.monsters.Count(m => m.table.ID == 3002));
+		Assert.Equal(8, battle.monsters.Count(m => m.property.MFID == 1003));
 		Assert.Null(battle.info.boss);
 		Assert.False(game.Shows("BossGroup"));
 		RunTo(battle, 30.5f);
