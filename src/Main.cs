@@ -33,6 +33,8 @@ namespace hotfix
 			FView.register(new Ctrl_NewsServerClose());
 			FView.register(new Ctrl_AddTili());
 			FView.register(new Ctrl_Loading());
+			FView.register(new Ctrl_GameSetting());
+			FView.register(new Ctrl_ServerClose());
 			FView.register(new Ctrl_Level());
 			FView.register(new Ctrl_LevelInfo());
 			FView.register(new Ctrl_Battle());

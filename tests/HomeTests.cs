@@ -107,4 +107,43 @@ public class HomeTests
 		Assert.Equal("改名", (TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name);
 		Assert.Equal(4, TableData.getTableList(TableNames.Table_Player).Count);
 	}
+
+	[Fact]
+	public void SettingsKeepTheVolumeAndCopyTheId() => Isolated.Run(SettingsKeepTheVolumeAndCopyTheIdBody);
+
+	static void SettingsKeepTheVolumeAndCopyTheIdBody()
+	{
+		Game game = new Game();
+		game.Login();
+		game.Click("ButtonSet");
+		Assert.Equal("10001", game.Text("TextID"));
+		Assert.True(Engine.Click("View_GameSetting/Button1"));
+		Assert.Equal("10001", GUIUtility.systemCopyBuffer);
+
+		Engine.Find("Slider1").GetComponent<UnityEngine.UI.Slider>().value = 0.3f;
+		game.Idle();
+		game.Click("View_GameSetting/Image_back");
+		Assert.False(game.IsOpen("Ctrl_GameSetting"));
+		Logic_IO.readGameConfig();
+		Assert.Equal(0.3f, Logic_IO.GameSite.floatList[0]);
+		game.Click("ButtonSet");
+		Assert.Equal(0.3f, Engine.Find("Slider1").GetComponent<UnityEngine.UI.Slider>().value);
+	}
+
+	[Fact]
+	public void ClosedServerShowsItsNotice() => Isolated.Run(ClosedServerShowsItsNoticeBody);
+
+	static void ClosedServerShowsItsNoticeBody()
+	{
+		Game game = new Game();
+		game.server.Account.user.energy = 10;
+		game.Login();
+		game.server.Closed = true;
+		game.Click("ButtonAddTili");
+		game.Click("View_AddTili/Button1");
+		Assert.True(GData.serverclose);
+		Assert.True(game.IsOpen("Ctrl_ServerClose"));
+		Assert.Equal(File.ReadAllText(Path.Combine(game.server.DataDir, "NEWS", "GFTS.txt")).Trim(), game.Text("View_ServerClose/Content"));
+		Assert.Equal(10, GData.user.energy);
+	}
 }

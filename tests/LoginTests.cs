@@ -1,3 +1,6 @@
+using System.IO;
+using GameServer;
+using hotfix;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +20,121 @@ public class LoginTests
 
 		// An empty uid sends nothing: no session is made and the login screen stays.
 		game.Click("Button1");
+		Assert.Empty(game.server.Sessions);
+		Assert.True(game.IsOpen("Ctrl_Login"));
+	}
+
+	[Fact]
+	public void TapTapLogin() => Isolated.Run(TapTapLoginBody);
+
+	static void TapTapLoginBody()
+	{
+		Game game = new Game(channel: 1);
+		Assert.True(game.Shows("taptapGroup"));
+		game.Click("ButtonTaptap");
+		Assert.True(game.IsOpen("Ctrl_Home"));
+		Assert.Single(game.server.Sessions);
+	}
+
+	[Fact]
+	public void TapTapUnder18SeesTheNotice() => Isolated.Run(TapTapUnder18SeesTheNoticeBody);
+
+	static void TapTapUnder18SeesTheNoticeBody()
+	{
+		SDK.antiAddictionCode = 1030;
+		Game game = new Game(channel: 1);
+		game.Click("ButtonTaptap");
+		Assert.True(game.Shows("Image_tishi"));
+		Assert.Contains("18", game.Text("Texttishi"));
+		Assert.Empty(game.server.Sessions);
+		Assert.True(game.IsOpen("Ctrl_Login"));
+	}
+
+	[Fact]
+	public void PhoneLoginThenSavedTokenThenPhoneForm() => Isolated.Run(PhoneLoginThenSavedTokenThenPhoneFormBody);
+
+	static void PhoneLoginThenSavedTokenThenPhoneFormBody()
+	{
+		Game game = new Game(channel: 2);
+		Assert.True(game.Shows("ImageOfficialLogin"));
+		game.Type("InputFieldOfficial1", "13800000000");
+		game.Click("ButtonOfficialgetYZM");
+		game.Type("InputFieldOfficial2", game.server.SmsCodes["13800000000"]);
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin");
+		Assert.True(game.IsOpen("Ctrl_Home"));
+		Assert.Equal("13800000000", Logic_IO.GameSite.stringList[0]);
+
+		// Switching account comes back to the login screen, which offers the saved token.
+		game.Click("ButtonSet");
+		SDKmanager.Instance.SDK.logout();
+		game.Idle();
+		Assert.True(game.IsOpen("Ctrl_Login"));
+		Assert.True(game.Shows("ImageOfficialLogin2"));
+		Assert.Equal("13800000000", game.Text("Textshoujihao"));
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin2");
+		Assert.True(game.IsOpen("Ctrl_Home"));
+
+		// Forgetting the phone goes back to the phone form.
+		game.Click("ButtonSet");
+		SDKmanager.Instance.SDK.logout();
+		game.Idle();
+		game.Click("ButtonOfficialZHQH");
+		Assert.True(game.Shows("InputFieldOfficial1"));
+		Assert.False(game.Shows("ImageOfficialLogin2"));
+	}
+
+	[Fact]
+	public void WrongCodeAndEmptyPhoneAreRefused() => Isolated.Run(WrongCodeAndEmptyPhoneAreRefusedBody);
+
+	static void WrongCodeAndEmptyPhoneAreRefusedBody()
+	{
+		Game game = new Game(channel: 2);
+		game.Click("ButtonOfficialgetYZM");
+		Assert.Equal("请输入手机号码", game.Text("Textmsg"));
+		Assert.Empty(game.server.SmsCodes);
+
+		game.Type("InputFieldOfficial1", "13800000000");
+		game.Click("ButtonOfficialgetYZM");
+		game.Type("InputFieldOfficial2", "000000" == game.server.SmsCodes["13800000000"] ? "111111" : "000000");
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin");
+		Assert.True(game.IsOpen("Ctrl_Login"));
+		Assert.Empty(game.server.Sessions);
+	}
+
+	[Fact]
+	public void HykbCheckLeadsToThePhoneLogin() => Isolated.Run(HykbCheckLeadsToThePhoneLoginBody);
+
+	static void HykbCheckLeadsToThePhoneLoginBody()
+	{
+		Game game = new Game(channel: 3);
+		Assert.True(game.Shows("officialGroup"));
+		game.Type("InputFieldOfficial1", "13900000000");
+		game.Click("ButtonOfficialgetYZM");
+		game.Type("InputFieldOfficial2", game.server.SmsCodes["13900000000"]);
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin");
+		Assert.True(game.IsOpen("Ctrl_Home"));
+	}
+
+	[Fact]
+	public void MaintenanceNoticeStopsLogin() => Isolated.Run(MaintenanceNoticeStopsLoginBody);
+
+	static void MaintenanceNoticeStopsLoginBody()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "server-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "NEWS"));
+		File.Copy(Path.Combine(System.AppContext.BaseDirectory, "account.json"), Path.Combine(dir, "account.json"));
+		File.WriteAllText(Path.Combine(dir, "NEWS", "WHGG.txt"), "停机维护中，预计两小时");
+		Game game = new Game(server: new Server(dir));
+		Assert.True(game.IsOpen("Ctrl_NewsServerClose"));
+		Assert.Equal("停机维护中，预计两小时", game.Text("Content"));
+
+		game.Type("InputField1", "player1");
+		Assert.True(Engine.Click("View_Login/Button1"));
+		game.Idle();
 		Assert.Empty(game.server.Sessions);
 		Assert.True(game.IsOpen("Ctrl_Login"));
 	}
