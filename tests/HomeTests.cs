@@ -18,6 +18,13 @@ public class HomeTests
 		Assert.Equal("1000", game.Text("Textgold"));
 		Assert.Equal("30/30", game.Text("Textenergy"));
 		Assert.Single(GData.playerlist);
+
+		// An idle hero meets the first job's need, and the bag is far from full.
+		Assert.True(game.Shows("View_HongDianEmploy"));
+		Assert.False(game.Shows("View_HongDianEquip"));
+		game.Click("ButtonEmploy");
+		Assert.True(game.IsOpen("Ctrl_Employ"));
+		Assert.False(game.IsOpen("Ctrl_Home"));
 	}
 
 	[Fact]
