@@ -56,7 +56,9 @@ public static class Program
 	{
 		for (int i = 0; i < frames || Engine.Busy && i < 600; i++)
 		{
-			Engine.Frame();
+			// As Unity does, an error in the game's code is logged and the frames go on.
+			try { Engine.Frame(); }
+			catch (Exception e) { Console.WriteLine("error: " + e); }
 			Thread.Sleep(16);
 		}
 	}
