@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -218,9 +219,12 @@ namespace GameServer
 			return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s))).ToLowerInvariant();
 		}
 
+		/// <summary>A new session; the account's run that no 1103 ended yet goes on in it, so a saved battle can still settle.</summary>
 		int Login(JsonObject d)
 		{
-			Session s = new Session { sid = RandomHex(16) };
+			Session s = Sessions.Values.FirstOrDefault(x => x.inRun) ?? new Session();
+			if (s.sid != null) Sessions.Remove(s.sid);
+			s.sid = RandomHex(16);
 			Sessions[s.sid] = s;
 			d["sid"] = s.sid;
 			return 0;
