@@ -19,6 +19,8 @@ namespace hotfix
 		List<BGO> bgos = new List<BGO>();
 		BattleMap map;
 		Table_Map table;
+		/// <summary>Stands still under a pop-up: Update and FixedUpdate skip the battle objects.</summary>
+		public bool paused;
 
 		public void init(Ctrl_Battle ctrl)
 		{
@@ -116,11 +118,13 @@ namespace hotfix
 
 		public void FixedUpdate(float deltaTime)
 		{
+			if (paused) return;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].FixedUpdate(deltaTime);
 		}
 
 		public void Update(float deltaTime)
 		{
+			if (paused) return;
 			info.gametime += deltaTime;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].Update(deltaTime);
 			bgos.RemoveAll(b => b.canremove);
@@ -143,10 +147,13 @@ namespace hotfix
 			GData.yaogan = Vector2.zero;
 		}
 
-		/// <summary>Stops (timeScale 0 and the joystick) or resumes the battle.</summary>
+		/// <summary>
+		/// Stops (the battle objects and the joystick) or resumes the battle; the pop-ups over it
+		/// still run in time.
+		/// </summary>
 		public void pauseGame(bool pause)
 		{
-			Time.timeScale = pause ? 0f : 1f;
+			paused = pause;
 			Ctrl_Yaogan.pause = pause;
 			if (pause) GData.yaogan = Vector2.zero;
 		}

@@ -46,6 +46,18 @@ namespace hotfix
 		public static int equipJobTID = 0;
 		public static int equippos = 0;
 
+		/// <summary>
+		/// The stats of GData.useRole as a battle starts them before gear (its Table_Player row), in
+		/// the order of BattlePlayerProperty.toList.
+		/// </summary>
+		public static List<float> getDefaultJobProperty()
+		{
+			useRole.initTable();
+			BattlePlayerProperty p = new BattlePlayerProperty();
+			p.playerAdd(new BattlePlayerProperty(), useRole.table);
+			return p.toList();
+		}
+
 		public static SData_Player GetPlayer(int uid)
 		{
 			return playerlist.Find(p => p.UID == uid);

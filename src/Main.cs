@@ -43,6 +43,12 @@ namespace hotfix
 			FView.register(new Ctrl_SuperSkill());
 			FView.register(new Ctrl_Lose());
 			FView.register(new Ctrl_Win());
+			FView.register(new Ctrl_Lvup());
+			FView.register(new Ctrl_MagicBox());
+			FView.register(new Ctrl_GoldBox());
+			FView.register(new Ctrl_Pause());
+			FView.register(new Ctrl_HeroLvUp());
+			FView.register(new Ctrl_LevelGet());
 
 			FView.open("Ctrl_Login");
 		}
