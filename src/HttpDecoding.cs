@@ -21,6 +21,7 @@ namespace hotfix
 			decoders[1004] = new Http_1004();
 			decoders[1005] = new Http_1005();
 			decoders[1102] = new Http_1102();
+			decoders[1103] = new Http_1103();
 			decoders[1601] = new Http_1601();
 			decoders[1602] = new Http_Gold();
 			decoders[1303] = new Http_Gold();
