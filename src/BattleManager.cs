@@ -21,12 +21,16 @@ namespace hotfix
 		Table_Map table;
 		/// <summary>Stands still under a pop-up: Update and FixedUpdate skip the battle objects.</summary>
 		public bool paused;
+		/// <summary>A saved battle for the next init to resume (Ctrl_SaveDataTip), or null.</summary>
+		public static BattleSave resume;
 
 		public void init(Ctrl_Battle ctrl)
 		{
 			instance = this;
 			ctrlbattle = ctrl;
 			info = new BattleInfo();
+			BattleSave save = resume;
+			resume = null;
 			FScene.init();
 			GData.yaogan = Vector2.zero;
 			GData.useLevel.initTable();
@@ -39,6 +43,7 @@ namespace hotfix
 			{
 				Table_MonsterFactory f = t as Table_MonsterFactory;
 				if (f.MapLevel != table.MFList) continue;
+				if (save != null && (f.Time2 < save.gametime || f.MLv > 0 && f.ID <= save.mfid)) continue;
 				BC_MF com = addCom(mf, "BC_MF" + f.Model) as BC_MF;
 				if (com == null) continue;
 				com.table = f;
@@ -59,7 +64,33 @@ namespace hotfix
 				Table_Skill2 s = t as Table_Skill2;
 				if (s.Lv == 1 && s.SkillPR > 0) info.bdcodetypelist.Add(s.SkillType);
 			}
-			ctrlbattle.gameStartAward();
+			if (save != null) restore(save);
+			else ctrlbattle.gameStartAward();
+		}
+
+		/// <summary>
+		/// Puts a saved battle back (its passed factories were left out): time, kills, gold, drops, and
+		/// the hero's level, exp and skills at their levels.
+		/// </summary>
+		void restore(BattleSave s)
+		{
+			info.gametime = s.gametime;
+			info.killCount = s.killCount;
+			info.killBoss = s.killBoss;
+			info.addGold = s.addGold;
+			info.demoAddGold = s.demoAddGold;
+			info.addEquipList = s.addEquip.ConvertAll(GData.GetEquip).FindAll(e => e != null);
+			info.demoAddEquipList = s.demoAddEquip.ConvertAll(GData.GetEquip).FindAll(e => e != null);
+			player.property.Lv = s.lv;
+			player.property.Exp = s.exp;
+			Table_Lvup lv = TableData.getTableData(TableNames.Table_Lvup, s.lv) as Table_Lvup;
+			if (lv != null) player.property.ExpMax = lv.NeedExp;
+			for (int i = 0; i + 1 < s.skills.Count; i += 2)
+			{
+				TableBase t = TableData.getTableData(s.skills[i] == 1 ? TableNames.Table_Skill1 : TableNames.Table_Skill2, s.skills[i + 1]);
+				int type = t is Table_Skill1 t1 ? t1.SkillType : t is Table_Skill2 t2 ? t2.SkillType : 0;
+				if (type > 0) player.AddSkill(new SkillPR { type = s.skills[i], id = t.ID, codetype = type });
+			}
 		}
 
 		/// <summary>

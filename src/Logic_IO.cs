@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using HotBag;
@@ -46,19 +47,69 @@ namespace hotfix
 			if (File.Exists(savepath)) File.Delete(savepath);
 		}
 
-		/// <summary>Saves the running battle after the boss of factory mfid fell, for this version and user.</summary>
+		/// <summary>
+		/// Saves the running battle after the boss of factory mfid fell, for this version and user: the
+		/// run (map, hero, RandomStr), the battle time, kills, gold and drops, and the hero's level, exp
+		/// and the skills it shows.
+		/// </summary>
 		public static void save(BattleManager battle, int mfid)
 		{
-			olddata = new BattleSave { version = Common.savedataversion, userid = GData.user.userid };
+			BattleInfo info = battle.info;
+			BattlePlayerProperty p = battle.player.property;
+			BattleSave s = new BattleSave { version = Common.savedataversion, userid = GData.user.userid };
+			s.mapid = GData.useLevel.UID;
+			s.playerid = GData.useRole.UID;
+			s.RandomStr = GData.RandomStr;
+			s.mfid = mfid;
+			s.gametime = info.gametime;
+			s.killCount = info.killCount;
+			s.killBoss = info.killBoss;
+			s.addGold = info.addGold;
+			s.demoAddGold = info.demoAddGold;
+			s.addEquip = info.addEquipList.ConvertAll(e => e.UID);
+			s.demoAddEquip = info.demoAddEquipList.ConvertAll(e => e.UID);
+			s.lv = p.Lv;
+			s.exp = p.Exp;
+			foreach (BattlePlayerSkill k in battle.player.skilllist)
+			{
+				if (k.showType != 1) continue;
+				s.skills.Add(k.type);
+				s.skills.Add(k.tid);
+			}
+			write(s);
+		}
+
+		public static void write(BattleSave s)
+		{
+			olddata = s;
 			Directory.CreateDirectory(HotBagConfig.DataPath);
-			File.WriteAllText(savepath, JsonSerializer.Serialize(olddata, options));
+			File.WriteAllText(savepath, JsonSerializer.Serialize(s, options));
 		}
 	}
 
-	/// <summary>An unfinished battle as Logic_IO keeps it, for the version and user that saved it.</summary>
+	/// <summary>
+	/// An unfinished battle as Logic_IO keeps it, for the version and user that saved it: map and hero
+	/// uids, the RandomStr that signs the run's requests, the boss factory reached and the battle time
+	/// then, kills, gold (server-counted and picked up), equipment uids of both, the hero's level and
+	/// exp, and its skills as pairs (type, table id).
+	/// </summary>
 	public class BattleSave
 	{
 		public int version;
 		public int userid;
+		public int mapid;
+		public int playerid;
+		public string RandomStr = "";
+		public int mfid;
+		public float gametime;
+		public int killCount;
+		public int killBoss;
+		public int addGold;
+		public int demoAddGold;
+		public List<int> addEquip = new List<int>();
+		public List<int> demoAddEquip = new List<int>();
+		public int lv = 1;
+		public float exp;
+		public List<int> skills = new List<int>();
 	}
 }

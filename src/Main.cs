@@ -49,6 +49,7 @@ namespace hotfix
 			FView.register(new Ctrl_Pause());
 			FView.register(new Ctrl_HeroLvUp());
 			FView.register(new Ctrl_LevelGet());
+			FView.register(new Ctrl_SaveDataTip());
 
 			FView.open("Ctrl_Login");
 		}
