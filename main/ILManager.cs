@@ -31,9 +31,10 @@ public class ILManager : MonoBehaviour
 		((Action)Delegate.CreateDelegate(typeof(Action), main.GetMethod("start")))();
 	}
 
+	/// <summary>The screens run in real time, also while the battle is paused.</summary>
 	void Update()
 	{
-		update(Time.deltaTime);
+		update(Time.unscaledDeltaTime);
 	}
 
 	void FixedUpdate()

@@ -20,7 +20,6 @@ namespace hotfix
 		BattleMap map;
 		Table_Map table;
 		/// <summary>Stands still under a pop-up: Update and FixedUpdate skip the battle objects.</summary>
-		public bool paused;
 		/// <summary>A saved battle for the next init to resume (Ctrl_SaveDataTip), or null.</summary>
 		public static BattleSave resume;
 
@@ -149,13 +148,13 @@ namespace hotfix
 
 		public void FixedUpdate(float deltaTime)
 		{
-			if (paused) return;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].FixedUpdate(deltaTime);
 		}
 
+		/// <summary>The battle runs in game time (Time.deltaTime): stopped while paused, slowed after a boss falls.</summary>
 		public void Update(float deltaTime)
 		{
-			if (paused) return;
+			deltaTime = Time.deltaTime;
 			info.gametime += deltaTime;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].Update(deltaTime);
 			bgos.RemoveAll(b => b.canremove);
@@ -179,12 +178,12 @@ namespace hotfix
 		}
 
 		/// <summary>
-		/// Stops (the battle objects and the joystick) or resumes the battle; the pop-ups over it
-		/// still run in time.
+		/// Stops (game time and the joystick) or resumes the battle; the screens over it run in real
+		/// time.
 		/// </summary>
 		public void pauseGame(bool pause)
 		{
-			paused = pause;
+			Time.timeScale = pause ? 0 : 1;
 			Ctrl_Yaogan.pause = pause;
 			if (pause) GData.yaogan = Vector2.zero;
 		}

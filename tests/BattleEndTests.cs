@@ -117,7 +117,7 @@ public class BattleEndTests
 		Assert.Contains(shown, new[] { 1, 3 });
 		game.Click("Buttonyes");
 		Assert.Equal(levels + shown, Levels(battle));
-		Assert.False(battle.paused);
+		Assert.NotEqual(0f, Time.timeScale);
 
 		Drop(game, battle, 102001, "Ctrl_GoldBox");
 		game.Click("Buttoncjopen");
@@ -140,7 +140,7 @@ public class BattleEndTests
 		game.Click("View_MagicBox/View_lvupskill2/ButtonSkill");
 		Assert.Equal(2, battle.player.skilllist[1].type);
 		Assert.Equal("1级", game.Text("View_skillnodeB1/TextLv"));
-		Assert.False(battle.paused);
+		Assert.NotEqual(0f, Time.timeScale);
 	}
 
 	[Fact]
@@ -167,7 +167,7 @@ public class BattleEndTests
 		Assert.Null(battle.player.getBPSkill(10100));
 		Assert.Contains(11100, battle.info.zdcodetypelist);
 		Assert.True(battle.player.power);
-		Assert.False(battle.paused);
+		Assert.NotEqual(0f, Time.timeScale);
 	}
 
 	[Fact]
@@ -189,7 +189,7 @@ public class BattleEndTests
 		Assert.Equal(new List<int> { equip.UID }, Logic_IO.olddata.addEquip);
 		Assert.Equal(GData.RandomStr, Logic_IO.olddata.RandomStr);
 		Assert.True(Engine.RunUntil(() => game.Shows("ButtonGetEquip"), 120));
-		Assert.True(battle.paused);
+		Assert.Equal(0f, Time.timeScale);
 		game.Click("ButtonGetEquip");
 		Assert.Equal(equip, Assert.Single(battle.info.demoAddEquipList));
 		Assert.True(Engine.RunUntil(() => battle.info.demoAddGold >= 25, 1000));
@@ -240,7 +240,7 @@ public class BattleEndTests
 		Assert.Contains(battle.info.killMonster.Name, game.Text("Textdead"));
 		game.Click("View_Lose/Buttonhuo");
 		Assert.Equal(battle.player.property.HPMax, battle.player.property.HP);
-		Assert.False(battle.paused);
+		Assert.NotEqual(0f, Time.timeScale);
 		Engine.Step(400);
 		battle.player.property.HP = 1;
 		Spawn(battle, 1001);
