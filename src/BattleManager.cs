@@ -20,6 +20,7 @@ namespace hotfix
 		BattleMap map;
 		Table_Map table;
 		/// <summary>Stands still under a pop-up: Update and FixedUpdate skip the battle objects.</summary>
+		bool paused;
 		/// <summary>A saved battle for the next init to resume (Ctrl_SaveDataTip), or null.</summary>
 		public static BattleSave resume;
 
@@ -148,12 +149,19 @@ namespace hotfix
 
 		public void FixedUpdate(float deltaTime)
 		{
+			if (paused) return;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].FixedUpdate(deltaTime);
 		}
 
 		/// <summary>The battle runs in game time (Time.deltaTime): stopped while paused, slowed after a boss falls.</summary>
 		public void Update(float deltaTime)
 		{
+			if (paused)
+			{
+				// The boss's slow motion ends in real time (Ctrl_Battle) and sets the scale back to 1.
+				Time.timeScale = 0;
+				return;
+			}
 			deltaTime = Time.deltaTime;
 			info.gametime += deltaTime;
 			for (int i = 0; i < bgos.Count; i++) bgos[i].Update(deltaTime);
@@ -183,6 +191,7 @@ namespace hotfix
 		/// </summary>
 		public void pauseGame(bool pause)
 		{
+			paused = pause;
 			Time.timeScale = pause ? 0 : 1;
 			Ctrl_Yaogan.pause = pause;
 			if (pause) GData.yaogan = Vector2.zero;

@@ -404,4 +404,19 @@ public class BattleEndTests
 		Assert.Equal(new[] { 2010004, 2010005, 104001, 104001, 104001 }, Formula.extractSkillGoldBox(p, 0, true).Select(s => s.id));
 		Assert.Contains(Formula.extractSkillGoldBox(p, 100, false).Count, new[] { 3, 5 });
 	}
+	[Fact]
+	public void APopUpDuringTheBossSlowMotionKeepsTheBattleStill() => Isolated.Run(APopUpDuringTheBossSlowMotionKeepsTheBattleStillBody);
+
+	static void APopUpDuringTheBossSlowMotionKeepsTheBattleStillBody()
+	{
+		Game game = new Game();
+		game.Login();
+		BattleManager battle = Start(game);
+		battle.ctrlbattle.BossDead();
+		battle.ctrlbattle.playerLvUp();
+		float time = battle.info.gametime;
+		Engine.Step(120);
+		Assert.True(game.IsOpen("Ctrl_Lvup"));
+		Assert.Equal(time, battle.info.gametime);
+	}
 }
