@@ -52,7 +52,10 @@ namespace hotfix
 			foreach (int id in GData.useRole.evolutionlist)
 			{
 				Table_Evolution e = TableData.getTableData(TableNames.Table_Evolution, id) as Table_Evolution;
-				if (e != null && e.LX == 1) info.superskill.Add(e);
+				if (e == null || e.LX != 1) continue;
+				info.superskill.Add(e);
+				info.aidSkillLIst.Add(e.JHPFBD1);
+				info.aidSkillLIst.Add(e.JHPFBD2);
 			}
 			foreach (TableBase t in TableData.getTableList(TableNames.Table_Skill1))
 			{
