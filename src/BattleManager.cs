@@ -73,7 +73,8 @@ namespace hotfix
 
 		/// <summary>
 		/// Puts a saved battle back (its passed factories were left out): time, kills, gold, drops, and
-		/// the hero's level, exp and skills at their levels.
+		/// the hero's level, exp and skills at their levels; an evolved skill replaces its main skill
+		/// again.
 		/// </summary>
 		void restore(BattleSave s)
 		{
@@ -92,6 +93,13 @@ namespace hotfix
 			{
 				TableBase t = TableData.getTableData(s.skills[i] == 1 ? TableNames.Table_Skill1 : TableNames.Table_Skill2, s.skills[i + 1]);
 				int type = t is Table_Skill1 t1 ? t1.SkillType : t is Table_Skill2 t2 ? t2.SkillType : 0;
+				Table_Evolution evo = info.superskill.Find(e => e.JHFX1 == type || e.JHFX2 == type);
+				if (evo != null)
+				{
+					info.superskill.Remove(evo);
+					info.zdcodetypelist = info.zdcodetypelist.ConvertAll(c => c == evo.JHPFZJN ? type : c);
+					player.SuperSkillLvup(evo.JHPFZJN, type);
+				}
 				if (type > 0) player.AddSkill(new SkillPR { type = s.skills[i], id = t.ID, codetype = type });
 			}
 		}

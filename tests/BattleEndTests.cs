@@ -366,6 +366,24 @@ public class BattleEndTests
 	}
 
 	[Fact]
+	public void AResumedBattleKeepsAnEvolvedSkillInPlaceOfItsMainSkill() => Isolated.Run(AResumedBattleKeepsAnEvolvedSkillInPlaceOfItsMainSkillBody);
+
+	static void AResumedBattleKeepsAnEvolvedSkillInPlaceOfItsMainSkillBody()
+	{
+		string path = SaveBattle();
+		Logic_IO.olddata.skills = new List<int> { 1, 1110005 };
+		Logic_IO.write(Logic_IO.olddata);
+		Game game = new Game(dataPath: path);
+		game.server.Account.playerlist[0].evolutionlist.Add(1011);
+		game.Login();
+		game.Click("View_SaveDataTip/Button1");
+		BattleManager battle = BattleManager.instance;
+		Assert.Equal(5, battle.player.getBPSkill(11100).lv);
+		Assert.Null(battle.player.getBPSkill(10100));
+		Assert.Empty(battle.info.superskill);
+	}
+
+	[Fact]
 	public void ASavedBattleCanBeDropped() => Isolated.Run(ASavedBattleCanBeDroppedBody);
 
 	static void ASavedBattleCanBeDroppedBody()
