@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
@@ -18,7 +19,17 @@ namespace hotfix
 			for (int i = 0; i < value["SLD"].Count; i++)
 				GData.newSLDlist.Add(Convert.ToInt32(value["SLD"][i].ToString()));
 			if (value.ContainsKey("playerlist")) GData.playerlist = Http_1001.read<SData_Player>(value, "playerlist");
-			if (value.ContainsKey("equiplist")) GData.equiplist = Http_1001.read<SData_Equip>(value, "equiplist");
+			if (value.ContainsKey("equiplist"))
+			{
+				// Which heroes have been shown an item is the client's own; it stays with the item.
+				List<SData_Equip> old = GData.equiplist;
+				GData.equiplist = Http_1001.read<SData_Equip>(value, "equiplist");
+				foreach (SData_Equip e in GData.equiplist)
+				{
+					SData_Equip before = old.Find(x => x.UID == e.UID);
+					if (before != null) e.seelist = before.seelist;
+				}
+			}
 			if (value.ContainsKey("maplist")) GData.maplist = Http_1001.read<SData_Map>(value, "maplist");
 			if (value.ContainsKey("employlist")) GData.employlist = Http_1001.read<SData_Employ>(value, "employlist");
 			GData.playerlist.ForEach(p => p.initTable());

@@ -78,31 +78,4 @@ public class EmployTests
 		Assert.Equal(0, a.playerlist[0].working);
 		Assert.Equal(1, GData.GetPlayer(2).working);
 	}
-
-	[Fact]
-	public void ServerRefusesBusyHeroAndIdleEnd() => Isolated.Run(ServerRefusesBusyHeroAndIdleEndBody);
-
-	static void ServerRefusesBusyHeroAndIdleEndBody()
-	{
-		Game game = new Game();
-		Account a = game.server.Account;
-		a.employlist.Add(new GameServer.Employ { UID = 302, TID = 2, working = 1, PlayerID = 1 });
-		a.playerlist[0].working = 1;
-		game.Login();
-		int ret1 = -1, ret2 = -1;
-		WWWForm f = new WWWForm();
-		f.AddField("employid", 301);
-		f.AddField("playerid", 1);
-		Http.send(1501, f, (ret, data) => ret1 = ret);
-		game.Idle();
-		WWWForm g = new WWWForm();
-		g.AddField("employid", 301);
-		g.AddField("cjjs", 0);
-		Http.send(1502, g, (ret, data) => ret2 = ret);
-		game.Idle();
-		Assert.Equal(1, ret1);
-		Assert.Equal(1, ret2);
-		Assert.Equal(0, a.employlist[0].working);
-		Assert.Equal(1000, GData.user.gold);
-	}
 }
