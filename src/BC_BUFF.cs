@@ -7,7 +7,7 @@ namespace hotfix
 	public class BC_BUFF : BCom
 	{
 		public Table_Buff table;
-		/// <summary>Seconds left.</summary>
+		/// <summary>Seconds left, counted in FixedUpdate: it runs out whatever a buff's Update does.</summary>
 		public float time;
 
 		public void setTable(Table_Buff table, float bufftime)
@@ -20,7 +20,7 @@ namespace hotfix
 
 		public virtual void removeEffect() { }
 
-		public override void Update(float deltaTime)
+		public override void FixedUpdate(float deltaTime)
 		{
 			time -= deltaTime;
 			if (time <= 0) bgo.removeCom(this);
@@ -80,7 +80,6 @@ namespace hotfix
 				BattleManager.instance.ctrlbattle.addHPText(m.go.transform.position.x - FScene.v3.x, m.go.transform.position.y - FScene.v3.y, hd, 0);
 				if (m.property.HP <= 0) m.dead();
 			}
-			if (bgo != null) base.Update(deltaTime);
 		}
 	}
 

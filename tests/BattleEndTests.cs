@@ -196,6 +196,21 @@ public class BattleEndTests
 	}
 
 	[Fact]
+	public void ARegenBuffEnds() => Isolated.Run(ARegenBuffEndsBody);
+
+	static void ARegenBuffEndsBody()
+	{
+		Game game = new Game();
+		game.Login();
+		BattleManager battle = Start(game);
+		BattleBuff.playerGetItem(battle.player, 202, 500);
+		Engine.Step(20);
+		Assert.NotNull(battle.player.bgo.getCom<BC_Buff202>());
+		Engine.Step(40);
+		Assert.Null(battle.player.bgo.getCom<BC_Buff202>());
+	}
+
+	[Fact]
 	public void PauseShowsStatsAndLootThenResumes() => Isolated.Run(PauseShowsStatsAndLootThenResumesBody);
 
 	static void PauseShowsStatsAndLootThenResumesBody()
