@@ -439,6 +439,8 @@ namespace UnityEngine
 			StringBuilder sub = new StringBuilder();
 			foreach (Transform c in g.rt.children.ToArray())
 				if (c.go.active && !c.go.dying) DumpNode(c.go, depth + 1, sub, false);
+			// A bare image with nothing under it (a red dot, a mark, an icon) shows as such.
+			if (info.Length == 0 && sub.Length == 0 && g.GetComponent<Image>() != null) info = " (image)";
 			if (!always && info.Length == 0 && sub.Length == 0) return false;
 			sb.Append(' ', depth * 2).Append(g.name).Append(info).Append('\n').Append(sub);
 			return true;
