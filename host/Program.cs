@@ -4,14 +4,16 @@ using UnityEngine;
 
 /// <summary>
 /// Does Unity's part for the game: builds the scene, adds ILManager, runs frames, and takes one
-/// command a line from stdin: show, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
+/// command a line from stdin: show, scene, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
 /// </summary>
 public static class Program
 {
+	static GameObject scene;
+
 	public static GameObject Boot()
 	{
 		GameObject ui = new GameObject("UIRoot");
-		GameObject scene = new GameObject("SceneRoot");
+		scene = new GameObject("SceneRoot");
 		GameObject camera = new GameObject("Main Camera");
 		camera.AddComponent<Camera>();
 		GameObject sound = new GameObject("Sound");
@@ -39,15 +41,26 @@ public static class Program
 			{
 				case "quit": return;
 				case "show": Console.WriteLine(Engine.Dump(ui)); continue;
+				case "scene": ShowScene(); continue;
 				case "click": done = w.Length > 1 && Engine.Click(w[1]); break;
 				case "type": done = w.Length > 2 && Engine.Type(w[1], w[2]); break;
 				case "touch": Engine.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
 				case "release": Engine.Release(); break;
 				case "step": Run(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
-				default: Console.WriteLine("commands: show, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
+				default: Console.WriteLine("commands: show, scene, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
 			}
 			if (!done) Console.WriteLine("no active " + (w.Length > 1 ? w[1] : "node"));
 			Run(30);
+		}
+	}
+
+	/// <summary>The battle's objects: each active one under the scene root, with its position.</summary>
+	static void ShowScene()
+	{
+		for (int i = 0; i < scene.transform.childCount; i++)
+		{
+			GameObject g = scene.transform.GetChild(i).gameObject;
+			if (g.activeInHierarchy) Console.WriteLine(g.name + " " + g.transform.position);
 		}
 	}
 
