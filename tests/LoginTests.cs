@@ -86,6 +86,51 @@ public class LoginTests
 	}
 
 	[Fact]
+	public void ANewServerOnTheSameStateFileGoesOn() => Isolated.Run(ANewServerOnTheSameStateFileGoesOnBody);
+
+	static void ANewServerOnTheSameStateFileGoesOnBody()
+	{
+		string state = Path.Combine(Path.GetTempPath(), "state-" + System.Guid.NewGuid().ToString("N"), "server.json");
+		Game game = new Game(channel: 2, server: new Server(null, state));
+		game.Type("InputFieldOfficial1", "13800000000");
+		game.Click("ButtonOfficialgetYZM");
+		game.Type("InputFieldOfficial2", game.server.SmsCodes["13800000000"]);
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin");
+		game.Click("ButtonJob");
+		((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist[1].Button1.onClick.Invoke();
+		game.Idle();
+		game.Click("Buttonjiesuo");
+		game.Click("View_Job/ButtonStart");
+		game.Click("View_LevelNode/ImageIcon");
+		game.Click("View_LevelInfo/ButtonStart");
+
+		// The server restarts on its file during the battle; a day has passed since the energy purchases.
+		int port = game.server.Port;
+		game.server.Stop();
+		game.server = new Server(null, state);
+		game.server.Account.energyBuyDay = "2000-01-01";
+		game.server.Account.user.energyBuyCount = 0;
+		game.server.Start(port);
+		game.Click("Buttonyszt");
+		game.Click("View_Pause/Buttonexit");
+		game.Click("Buttonts2");
+		Assert.True(Engine.RunUntil(() => game.Shows("View_Win/Buttonexit"), 600));
+		game.Click("View_Win/Buttonexit");
+		Player hero = game.server.Account.playerlist[1];
+		Assert.Equal((102, 20), (hero.TID, hero.sld));
+		Assert.Equal("500", game.Text("Textgold"));
+
+		game.Click("ButtonSet");
+		SDKmanager.Instance.SDK.logout();
+		game.Idle();
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin2");
+		Assert.True(game.IsOpen("Ctrl_Home"));
+		Assert.Equal(3, GData.user.energyBuyCount);
+	}
+
+	[Fact]
 	public void WrongCodeAndEmptyPhoneAreRefused() => Isolated.Run(WrongCodeAndEmptyPhoneAreRefusedBody);
 
 	static void WrongCodeAndEmptyPhoneAreRefusedBody()

@@ -79,8 +79,9 @@ namespace GameServer
 		public List<TaskRec> tasks = new List<TaskRec>();
 		/// <summary>Next record UID.</summary>
 		public int nextUID;
+		/// <summary>The server's date (yyyy-MM-dd) on which energyBuyCount was last restored to energyBuyCountMax.</summary>
+		public string energyBuyDay;
 		/// <summary>Unix time (s) the current energy period started.</summary>
-		[JsonIgnore]
 		public long energyStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
 		public int NewUID()

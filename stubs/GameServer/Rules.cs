@@ -24,11 +24,20 @@ namespace GameServer
 			return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 		}
 
-		/// <summary>Adds the energy regenerated since Account.energyStamp and sets etime (seconds to the next point, 0 when full).</summary>
+		/// <summary>
+		/// Adds the energy regenerated since Account.energyStamp and sets etime (seconds to the next point, 0 when
+		/// full); on a new day of the server's date the energy purchases come back to energyBuyCountMax.
+		/// </summary>
 		void Regen()
 		{
 			User u = Account.user;
 			long now = Now();
+			string today = DateTime.Now.ToString("yyyy-MM-dd");
+			if (Account.energyBuyDay != today)
+			{
+				u.energyBuyCount = u.energyBuyCountMax;
+				Account.energyBuyDay = today;
+			}
 			if (u.energy < u.maxEnergy)
 			{
 				long n = (now - Account.energyStamp) / EnergyPeriod;

@@ -25,6 +25,14 @@ namespace GameServer
 		public bool inRun;
 	}
 
+	/// <summary>What the console server keeps between starts in its state file: the account, the phone tokens and a run not yet settled.</summary>
+	public class State
+	{
+		public Account account;
+		public Dictionary<string, string> phoneTokens;
+		public Session run;
+	}
+
 	public partial class Server
 	{
 		public Account Account;
@@ -38,18 +46,32 @@ namespace GameServer
 		public Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
 		public int Port;
 		public string DataDir;
+		/// <summary>The file the state is kept in between starts (GAME_SERVER_STATE), or null to keep it in memory only.</summary>
+		public string StatePath;
+		string saved;
 
 		HttpListener listener;
 		Thread thread;
 		Random rnd = new Random();
 		static JsonSerializerOptions opts = new JsonSerializerOptions { IncludeFields = true };
 
-		/// <summary>dataDir: the folder with account.json and NEWS/ (default: the executable's folder).</summary>
-		public Server(string dataDir = null)
+		/// <summary>
+		/// dataDir: the folder with account.json and NEWS/ (default: the executable's folder). statePath: the state
+		/// file, read when it exists (else the account is seeded from account.json) and written after each request.
+		/// </summary>
+		public Server(string dataDir = null, string statePath = null)
 		{
 			DataDir = dataDir ?? AppContext.BaseDirectory;
+			StatePath = statePath;
 			Tables = new Tables(Tables.FindResources());
-			Account = JsonSerializer.Deserialize<Account>(File.ReadAllText(Path.Combine(DataDir, "account.json")), opts);
+			if (statePath != null && File.Exists(statePath))
+			{
+				State st = JsonSerializer.Deserialize<State>(File.ReadAllText(statePath), opts);
+				Account = st.account;
+				PhoneTokens = st.phoneTokens;
+				if (st.run != null) Sessions[st.run.sid] = st.run;
+			}
+			else Account = JsonSerializer.Deserialize<Account>(File.ReadAllText(Path.Combine(DataDir, "account.json")), opts);
 			if (Account.nextUID == 0) Account.nextUID = 1000;
 			// One progress record per new-player task row.
 			foreach (Row r in Tables.List(Tables.NewPlayerReward))
@@ -127,8 +149,24 @@ namespace GameServer
 			int t;
 			if (!int.TryParse(q, out t)) int.TryParse(F(form, "t"), out t);
 			string reply;
-			lock (this) reply = Handle(t, form, req.Headers["sid"]);
+			lock (this)
+			{
+				reply = Handle(t, form, req.Headers["sid"]);
+				Save();
+			}
 			Send(ctx, Encoding.UTF8.GetBytes(reply), "application/json");
+		}
+
+		/// <summary>Writes the state file when the state changed since the last write.</summary>
+		void Save()
+		{
+			if (StatePath == null) return;
+			State st = new State { account = Account, phoneTokens = PhoneTokens, run = Sessions.Values.FirstOrDefault(x => x.inRun) };
+			string json = JsonSerializer.Serialize(st, opts);
+			if (json == saved) return;
+			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(StatePath)));
+			File.WriteAllText(StatePath, json);
+			saved = json;
 		}
 
 		static void Send(HttpListenerContext ctx, byte[] bytes, string type)
