@@ -1,10 +1,11 @@
 using System;
 using System.Threading;
+using HotBag;
 using UnityEngine;
 
 /// <summary>
 /// Does Unity's part for the game: builds the scene, adds ILManager, runs frames, and takes one
-/// command a line from stdin: show, scene, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
+/// command a line from stdin: show, scene, export, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
 /// </summary>
 public static class Program
 {
@@ -42,16 +43,30 @@ public static class Program
 				case "quit": return;
 				case "show": Console.WriteLine(Engine.Dump(ui)); continue;
 				case "scene": ShowScene(); continue;
+				case "export": Export(); continue;
 				case "click": done = w.Length > 1 && Engine.Click(w[1]); break;
 				case "type": done = w.Length > 2 && Engine.Type(w[1], w[2]); break;
 				case "touch": Engine.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
 				case "release": Engine.Release(); break;
 				case "step": Run(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
-				default: Console.WriteLine("commands: show, scene, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
+				default: Console.WriteLine("commands: show, scene, export, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
 			}
 			if (!done) Console.WriteLine("no active " + (w.Length > 1 ? w[1] : "node"));
 			Run(30);
 		}
+	}
+
+	/// <summary>Writes the loaded tables to the serialized file that table mode 3 reads.</summary>
+	static void Export()
+	{
+		if (hotfix.TableData.getTableList(hotfix.TableNames.list[0]) == null)
+		{
+			Console.WriteLine("the tables are not loaded yet: log in first");
+			return;
+		}
+		string path = HotBagConfig.DataPath + hotfix.Common.tableconfig;
+		GameSaveData.saveTable(path, hotfix.TableLogic.exportTableData());
+		Console.WriteLine("tables written to " + path);
 	}
 
 	/// <summary>The battle's objects: each active one under the scene root, with its position.</summary>

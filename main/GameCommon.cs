@@ -10,6 +10,8 @@ public static class GameCommon
 	public static int channel = setting("GAME_CHANNEL", 0);
 	/// <summary>1 lists every hero, test ones included.</summary>
 	public static int bagtype = setting("GAME_BAGTYPE", 0);
+	/// <summary>How tables load (hotfix.Common.mode): 1 from Resources, 2 downloaded from res, 3 from the serialized file.</summary>
+	public static int tablemode = setting("GAME_TABLE_MODE", 1);
 	/// <summary>The game server's address; requests go to url + "?" + number.</summary>
 	public static string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:8870/";
 	/// <summary>The resource host: notices under NEWS/ and the table configs.</summary>

@@ -164,7 +164,7 @@ namespace hotfix
     }
     /// <summary>
     /// Map row. The string fields are not packed in declaration order: stringList holds Name, Icon,
-    /// Element, BGM, OpenDescribe, DLJCDJ, MapData at indices 0 to 6. intList holds 16 entries.
+    /// Element, BGM, OpenDescribe, DLJCDJ, MapData, Describe, BossIcon at indices 0 to 8. intList holds 16 entries.
     /// </summary>
     public class Table_Map : TableBase
     {
@@ -223,12 +223,14 @@ namespace hotfix
             badata.stringList.Add(OpenDescribe);
             badata.stringList.Add(DLJCDJ);
             badata.stringList.Add(MapData);
+            badata.stringList.Add(Describe);
+            badata.stringList.Add(BossIcon);
             return badata;
         }
 
         /// <summary>
-        /// Mirrors getData: ints 0 to 15, then strings 0 to 6. The node must have at least 16 ints
-        /// and 7 strings or an indexer throws.
+        /// Mirrors getData: ints 0 to 15, then strings 0 to 8. The node must have at least 16 ints
+        /// and 9 strings or an indexer throws.
         /// </summary>
         override public void setData(SerializableTableNode sdata)
         {
@@ -257,6 +259,8 @@ namespace hotfix
             OpenDescribe = sdata.stringList[4];
             DLJCDJ = sdata.stringList[5];
             MapData = sdata.stringList[6];
+            Describe = sdata.stringList[7];
+            BossIcon = sdata.stringList[8];
         }
     }
     /// <summary>

@@ -15,8 +15,8 @@ namespace hotfix
 		public static string confighead = "Ng7Config2.json";
 		public static string tableconfig = "tableconfig.json";
 
-		/// <summary>How tables load: 1 from Resources, 2 downloaded, 3 from the serialized file.</summary>
-		public static int mode = 1;
+		/// <summary>How tables load: 1 from Resources, 2 downloaded, 3 from the serialized file (setting GAME_TABLE_MODE).</summary>
+		public static int mode = GameCommon.tablemode;
 
 		/// <summary>A saved battle of another version is not offered.</summary>
 		public static int savedataversion = 1;

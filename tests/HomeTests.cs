@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using hotfix;
 using HotBag;
 using UnityEngine;
@@ -102,8 +103,9 @@ public class HomeTests
 		game.Login();
 		Assert.Equal(4, TableData.getTableList(TableNames.Table_Player).Count);
 
-		// The serialized file of the loaded tables, with a hero renamed, is what mode 3 reads.
+		// The serialized file of the loaded tables, with a hero renamed, is what mode 3 reads, every field of it.
 		(TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name = "改名";
+		string before = Rows();
 		SerializableTableAll all = TableLogic.exportTableData();
 		GameSaveData.saveTable(HotBagConfig.DataPath + Common.tableconfig, all);
 		(TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name = "";
@@ -112,7 +114,14 @@ public class HomeTests
 		TableLoading.loadTable(r => done = r == 0);
 		Assert.True(Engine.RunUntil(() => done, 100));
 		Assert.Equal("改名", (TableData.getTableList(TableNames.Table_Player)[1] as Table_Player).Name);
-		Assert.Equal(4, TableData.getTableList(TableNames.Table_Player).Count);
+		Assert.Equal(before, Rows());
+	}
+
+	/// <summary>Every field of every row of every table but the raw JSON row, a line a row.</summary>
+	static string Rows()
+	{
+		return string.Join("\n", TableNames.list.SelectMany(TableData.getTableList)
+			.Select(r => string.Join("|", r.GetType().GetFields().Where(f => f.Name != "data").Select(f => f.Name + "=" + f.GetValue(r)))));
 	}
 
 	[Fact]
