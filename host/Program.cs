@@ -1,11 +1,12 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using HotBag;
 using UnityEngine;
 
 /// <summary>
 /// Does Unity's part for the game: builds the scene, adds ILManager, runs frames, and takes one
-/// command a line from stdin: show, scene, export, click NAME, type NAME TEXT, touch X Y, release, step N, quit.
+/// command a line from stdin: show, scene, export, click NAME, type NAME TEXT, slide NAME VALUE, touch X Y, release, step N, quit.
 /// </summary>
 public static class Program
 {
@@ -46,13 +47,19 @@ public static class Program
 				case "export": Export(); continue;
 				case "click": done = w.Length > 1 && Engine.Click(w[1]); break;
 				case "type": done = w.Length > 2 && Engine.Type(w[1], w[2]); break;
+				case "slide": done = w.Length > 2 && Engine.Slide(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 				case "touch": Engine.Touch(float.Parse(w[1]), float.Parse(w[2])); break;
 				case "release": Engine.Release(); break;
 				case "step": Run(w.Length > 1 ? int.Parse(w[1]) : 60); continue;
-				default: Console.WriteLine("commands: show, scene, export, click NAME, type NAME TEXT, touch X Y, release, step N, quit"); continue;
+				default: Console.WriteLine("commands: show, scene, export, click NAME, type NAME TEXT, slide NAME VALUE, touch X Y, release, step N, quit"); continue;
 			}
 			if (!done) Console.WriteLine("no active " + (w.Length > 1 ? w[1] : "node"));
 			Run(30);
+			if (Engine.QuitRequested)
+			{
+				Console.WriteLine("the game quit");
+				return;
+			}
 		}
 	}
 

@@ -168,6 +168,10 @@ public class Ctrl_GoldBox :ViewBase
 		supertime=0;
 		animator.Play("boxEffectStartani");
 		buttonGroup.SetActive(true);
+		// As the start animation did: no cards and no Buttonyes until a box is opened.
+		skilllist.Clear();
+		setSkillPRList();
+		Buttonyes.gameObject.SetActive(false);
 		if(supergo!=null){
 			GameObject.Destroy(supergo);
 			supergo=null;
@@ -216,6 +220,7 @@ public class Ctrl_GoldBox :ViewBase
 		setSkillPRList();
 		setPos();
 		buttonGroup.SetActive(false);
+		Buttonyes.gameObject.SetActive(true);
 		playtime=0;
 		animator.Play("boxEffectani");
 	}
@@ -230,6 +235,7 @@ public class Ctrl_GoldBox :ViewBase
 			setSkillPRList();
 			setPos();
 			buttonGroup.SetActive(false);
+			Buttonyes.gameObject.SetActive(true);
 			playtime=0;
 			animator.Play("boxEffectani");
 		}});

@@ -29,6 +29,7 @@ namespace hotfix
         protected override void Start()
         {
             this.Button1.gameObject.SetActive(false);
+            this.Button_back.onClick.AddListener(closeclick);
         }
 
         private bool isopen = false;

@@ -111,6 +111,7 @@ public class BattleEndTests
 			battle.player.AddSkill(new SkillPR { type = 2, id = id, codetype = id / 100 });
 		Drop(game, battle, 102001, "Ctrl_GoldBox");
 		Assert.False(game.Shows("Buttoncjopen"));
+		Assert.False(game.Shows("View_GoldBox/Buttonyes"));
 		int levels = Levels(battle);
 		game.Click("Buttonopen");
 		int shown = Enumerable.Range(1, 5).Count(i => game.Shows("View_goldnode" + i));
@@ -120,6 +121,7 @@ public class BattleEndTests
 		Assert.NotEqual(0f, Time.timeScale);
 
 		Drop(game, battle, 102001, "Ctrl_GoldBox");
+		Assert.False(game.Shows("View_GoldBox/Buttonyes") || game.Shows("View_goldnode1"));   // the last box's cards are gone
 		game.Click("Buttoncjopen");
 		Assert.True(game.Shows("View_goldnode5"));
 		game.Click("Buttonyes");
@@ -293,6 +295,7 @@ public class BattleEndTests
 		Assert.Equal("25", game.Text("View_Win/Textgold"));
 		Assert.Equal("+50", game.Text("Textsld"));
 		Leave(game);
+		Assert.Equal(new[] { 1, 1 }, new[] { 3, 5 }.Select(id => game.server.Account.tasks.Find(k => k.ID == id).done));   // tasks: clear 幽暗森林, clear any map
 		Assert.Equal(1025, game.server.Account.user.gold);
 		Assert.Equal(50, game.server.Account.playerlist[0].sld);
 		Assert.Equal(1025, GData.user.gold);
@@ -324,6 +327,7 @@ public class BattleEndTests
 		game.Click("Buttonts2");
 		Assert.True(game.IsOpen("Ctrl_Win"));
 		Leave(game);
+		Assert.Equal(new[] { 0, 0 }, new[] { 3, 5 }.Select(id => game.server.Account.tasks.Find(k => k.ID == id).done));
 		Assert.Equal(20, game.server.Account.playerlist[0].sld);
 		Assert.Equal(28, game.server.Account.user.energy);
 		Assert.Equal(28, GData.user.energy);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using hotfix;
 using Xunit;
 
@@ -166,6 +167,8 @@ public class HeroTests
 	{
 		Game game = new Game();
 		game.Login();
+		// The last settled run cleared map 1, as the server asks of the clearing events.
+		game.server.Sessions.Values.Single().cleared = 1;
 		// Tasks not known yet: the server counts; hero 101 does not fit task 7 ("102|1").
 		Logic_NewPlayerReward.changeEvent(7, new List<int> { 101, 1, 30 });
 		game.Idle();

@@ -182,5 +182,9 @@ public class LoginTests
 		game.Idle();
 		Assert.Empty(game.server.Sessions);
 		Assert.True(game.IsOpen("Ctrl_Login"));
+
+		// Its back button quits the game.
+		game.Click("View_NewsServerClose/Button_back");
+		Assert.True(Engine.QuitRequested);
 	}
 }

@@ -193,6 +193,7 @@ namespace GameServer
 			string sign = MD5(s.RandomStr + "|" + F(f, "mapid") + "|" + F(f, "guid") + "|" + "YOUR_SIGN_SALT");
 			if (!s.inRun || FI(f, "mapid") != s.mapid || F(f, "sign") != sign) return 1;
 			s.inRun = false;
+			s.cleared = 0;
 			MapRec map = Account.maplist.Find(m => m.UID == s.mapid);
 			Row mt = Tables.Get(Tables.Map, map.TID);
 			int gain = mt.I("JCSLD") + mt.I("MJSYGBOSS") * s.kills;
@@ -212,6 +213,7 @@ namespace GameServer
 			if (FI(f, "iswin") == 1 && s.kills >= mt.I("BossCount"))
 			{
 				map.count++;
+				s.cleared = map.TID;
 				foreach (Row r in Tables.List(Tables.Map))
 				{
 					if (r.I("OpenId") != map.TID || Account.maplist.Exists(m => m.TID == r.ID)) continue;
@@ -311,12 +313,17 @@ namespace GameServer
 		/// <summary>
 		/// 1402: event N with values "a|b": every undone Table_NewPlayerReward row of Type N whose Param ("" = any,
 		/// else ids "a|b") starts the values gains 1, or for Type 2 (a gear level) takes the last value if higher;
-		/// it is done when progress reaches Jindu. event 0 or none only answers.
+		/// it is done when progress reaches Jindu. event 0 or none only answers. The clearing events (3 a map
+		/// "map|time", 5 any map, 7 a map with a hero "hero|map|time") count only for the map that the session's last
+		/// settled run cleared (Session.cleared).
 		/// </summary>
-		int Tasks(Dictionary<string, string> f, JsonObject d)
+		int Tasks(Dictionary<string, string> f, Session s, JsonObject d)
 		{
 			int ev = FI(f, "event");
 			string[] values = F(f, "values").Split('|', StringSplitOptions.RemoveEmptyEntries);
+			int mapAt = ev == 3 ? 0 : ev == 7 ? 1 : -1;
+			if ((ev == 3 || ev == 5 || ev == 7) && (s.cleared == 0 || mapAt >= 0 && (values.Length <= mapAt || values[mapAt] != s.cleared.ToString())))
+				ev = 0;
 			foreach (TaskRec k in Account.tasks)
 			{
 				Row r = Tables.Get(Tables.NewPlayerReward, k.ID);

@@ -23,6 +23,8 @@ namespace GameServer
 		public int kills;
 		public int gold;
 		public bool inRun;
+		/// <summary>Table_Map id of the map the last run settled by 1103 cleared (a win with its bosses killed), else 0.</summary>
+		public int cleared;
 	}
 
 	/// <summary>What the console server keeps between starts in its state file: the account, the phone tokens and a run not yet settled.</summary>
@@ -230,7 +232,7 @@ namespace GameServer
 					case 1303: ret = Sell(f, d); break;
 					case 1304: ret = LockEquip(f, d); break;
 					case 1305: ret = SellColors(f, d); break;
-					case 1402: ret = Tasks(f, d); break;
+					case 1402: ret = Tasks(f, s, d); break;
 					case 1501: ret = StartJob(f); break;
 					case 1502: ret = EndJob(f, d); break;
 					case 1601: ret = UnlockHero(f, d); break;

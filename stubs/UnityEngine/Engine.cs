@@ -393,6 +393,15 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>Moves the Slider of the first active node with that name to value (clamped to its range). False when there is none.</summary>
+		public static bool Slide(string name, float value)
+		{
+			GameObject g = FindIn(name, true, x => x.GetComponent<Slider>() != null);
+			if (g == null) return false;
+			g.GetComponent<Slider>().value = value;
+			return true;
+		}
+
 		/// <summary>One finger (id 0) at (x, y): Began on its first frame, then Moved/Stationary; mouse button 0 held there.</summary>
 		public static void Touch(float x, float y)
 		{
