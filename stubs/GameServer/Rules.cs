@@ -321,9 +321,8 @@ namespace GameServer
 		{
 			int ev = FI(f, "event");
 			string[] values = F(f, "values").Split('|', StringSplitOptions.RemoveEmptyEntries);
-			int mapAt = ev == 3 ? 0 : ev == 7 ? 1 : -1;
-			if ((ev == 3 || ev == 5 || ev == 7) && (s.cleared == 0 || mapAt >= 0 && (values.Length <= mapAt || values[mapAt] != s.cleared.ToString())))
-				ev = 0;
+			string map = ev == 3 ? values.ElementAtOrDefault(0) : ev == 7 ? values.ElementAtOrDefault(1) : s.cleared.ToString();
+			if ((ev == 3 || ev == 5 || ev == 7) && (s.cleared == 0 || map != s.cleared.ToString())) ev = 0;
 			foreach (TaskRec k in Account.tasks)
 			{
 				Row r = Tables.Get(Tables.NewPlayerReward, k.ID);
