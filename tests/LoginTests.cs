@@ -6,6 +6,16 @@ using Xunit;
 
 public class LoginTests
 {
+	/// <summary>Asks a code for the phone, types the one the server sent and logs in.</summary>
+	static void PhoneLogin(Game game, string phone)
+	{
+		game.Type("InputFieldOfficial1", phone);
+		game.Click("ButtonOfficialgetYZM");
+		game.Type("InputFieldOfficial2", game.server.SmsCodes[phone]);
+		Engine.Step(150);
+		game.Click("ButtonOfficialLogin");
+	}
+
 	[Fact]
 	public void StartShowsTheLoginOfTheChannel() => Isolated.Run(StartShowsTheLoginOfTheChannelBody);
 
@@ -57,11 +67,7 @@ public class LoginTests
 	{
 		Game game = new Game(channel: 2);
 		Assert.True(game.Shows("ImageOfficialLogin"));
-		game.Type("InputFieldOfficial1", "13800000000");
-		game.Click("ButtonOfficialgetYZM");
-		game.Type("InputFieldOfficial2", game.server.SmsCodes["13800000000"]);
-		Engine.Step(150);
-		game.Click("ButtonOfficialLogin");
+		PhoneLogin(game, "13800000000");
 		Assert.True(game.IsOpen("Ctrl_Home"));
 		Assert.Equal("13800000000", Logic_IO.GameSite.stringList[0]);
 
@@ -92,11 +98,7 @@ public class LoginTests
 	{
 		string state = Path.Combine(Path.GetTempPath(), "state-" + System.Guid.NewGuid().ToString("N"), "server.json");
 		Game game = new Game(channel: 2, server: new Server(null, state));
-		game.Type("InputFieldOfficial1", "13800000000");
-		game.Click("ButtonOfficialgetYZM");
-		game.Type("InputFieldOfficial2", game.server.SmsCodes["13800000000"]);
-		Engine.Step(150);
-		game.Click("ButtonOfficialLogin");
+		PhoneLogin(game, "13800000000");
 		game.Click("ButtonJob");
 		((Ctrl_Job)FView.getView("Ctrl_Job")).nodelist[1].Button1.onClick.Invoke();
 		game.Idle();
@@ -156,11 +158,7 @@ public class LoginTests
 	{
 		Game game = new Game(channel: 3);
 		Assert.True(game.Shows("officialGroup"));
-		game.Type("InputFieldOfficial1", "13900000000");
-		game.Click("ButtonOfficialgetYZM");
-		game.Type("InputFieldOfficial2", game.server.SmsCodes["13900000000"]);
-		Engine.Step(150);
-		game.Click("ButtonOfficialLogin");
+		PhoneLogin(game, "13900000000");
 		Assert.True(game.IsOpen("Ctrl_Home"));
 	}
 
