@@ -287,6 +287,8 @@ namespace hotfix
             else
             {
                 Textloading.text = "无法TapTap失败";
+                isloading = false;
+                ButtonTaptap.gameObject.SetActive(true);
             }
 
 
@@ -560,6 +562,11 @@ namespace hotfix
 
         private void httpcall_1001(int ret, JsonData data)
         {
+            if (ret != (int)ERROR.OK)
+            {
+                this.loginError(data);
+                return;
+            }
             msg = "开始游戏";
 
             GData.hhb.start();
@@ -599,10 +606,12 @@ namespace hotfix
                 Debug.Log("baocuo");
                 GData.serverclosetext = "";
                 loadservertextComplete = true;
+                request1.Dispose();
                 yield break;
             }
 
             GData.serverclosetext = request1.downloadHandler.text.Trim();
+            request1.Dispose();
             if (GData.serverclosetext.Length < 3)
             {
                 loadservertextComplete = true;

@@ -102,6 +102,7 @@ namespace hotfix
             if (request1.isHttpError || request1.isNetworkError)
             {
                 FC.log(3, "error:" + request1.error);
+                request1.Dispose();
                 yield break;
             }
             UnityWebRequest request2 = UnityWebRequest.Get(url + Common.HISTORY);
@@ -109,11 +110,15 @@ namespace hotfix
             if (request2.isHttpError || request2.isNetworkError)
             {
                 FC.log(3, "error:" + request2.error);
+                request1.Dispose();
+                request2.Dispose();
                 yield break;
             }
 
             text1 = request1.downloadHandler.text;
             text2 = request2.downloadHandler.text;
+            request1.Dispose();
+            request2.Dispose();
 
             loadingComplete = true;
             indexnode = 0;

@@ -78,10 +78,12 @@ namespace hotfix
                 FC.log(3, "error:" + request1.error);
                 Debug.Log("baocuo");
                 Content.text = "服务器关闭";
+                request1.Dispose();
                 yield break;
             }
 
             string ss = request1.downloadHandler.text.Trim();
+            request1.Dispose();
             Content.text = ss;
             settext = 2;
         }

@@ -85,6 +85,7 @@ namespace hotfix
             node.t = t;
             // This stamp is what send compares against gap.
             node.time = Time.time;
+            nodes.Add(node);
             node.send(data, call);
         }
 

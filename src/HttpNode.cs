@@ -38,14 +38,15 @@ namespace hotfix
             request.SetRequestHeader("sid", Http.sid);
 
             yield return request.SendWebRequest();
+            Http.nodes.Remove(this);
             // An invalidated node discards its reply without decoding it or calling back.
             if (invalid)
             {
                 this.callback = null;
                 this.from = null;
+                request.Dispose();
                 yield break;
             }
-            Http.nodes.Remove(this);
 
             if (request.isHttpError || request.isNetworkError)
             {
@@ -70,6 +71,7 @@ namespace hotfix
             // outlives the request.
             this.callback = null;
             this.from = null;
+            request.Dispose();
         }
 
         private WWWForm from;

@@ -58,6 +58,7 @@ namespace hotfix
             if (www.isHttpError || www.isNetworkError)
             {
                 FC.log(3, "error:" + www.error);
+                www.Dispose();
                 callback(1);
                 yield break;
             }
@@ -69,12 +70,16 @@ namespace hotfix
             if (www2.isHttpError || www2.isNetworkError)
             {
                 FC.log(3, "error:" + www2.error);
+                www.Dispose();
+                www2.Dispose();
                 callback(2);
                 yield break;
             }
 
             string text1 = www.downloadHandler.text;
             string text2 = www2.downloadHandler.text;
+            www.Dispose();
+            www2.Dispose();
             JsonData data = (JsonData)LitJson.JsonMapper.ToObject(text1);
             JsonData head = (JsonData)LitJson.JsonMapper.ToObject(text2);
             //执行异步加载操作

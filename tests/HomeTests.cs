@@ -56,6 +56,8 @@ public class HomeTests
 		Assert.Equal("10/30", game.Text("Textenergy"));
 		game.Click("ButtonAddTili");
 		Assert.Contains("3/3", game.Text("Textbuycount"));
+		// A second tap before the reply buys nothing more.
+		Assert.True(Engine.Click("View_AddTili/Button1"));
 		Assert.True(Engine.Click("View_AddTili/Button1"));
 		game.Idle();
 		Assert.Equal("20/30", game.Text("Textenergy"));

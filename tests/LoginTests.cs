@@ -41,9 +41,32 @@ public class LoginTests
 	{
 		Game game = new Game(channel: 1);
 		Assert.True(game.Shows("taptapGroup"));
+		// With no access token the button comes back for another try.
+		System.Action<string> token = SDK.callgetAccessToken;
+		SDK.callgetAccessToken = v => token("");
+		game.Click("ButtonTaptap");
+		Assert.Equal("无法TapTap失败", game.Text("Textloading"));
+		SDK.callgetAccessToken = token;
 		game.Click("ButtonTaptap");
 		Assert.True(game.IsOpen("Ctrl_Home"));
 		Assert.Single(game.server.Sessions);
+	}
+
+	[Fact]
+	public void AFailedGameStartStaysOnTheLogin() => Isolated.Run(AFailedGameStartStaysOnTheLoginBody);
+
+	static void AFailedGameStartStaysOnTheLoginBody()
+	{
+		// Tables downloaded (mode 2) take frames between the login and 1001; the session ends then.
+		Common.mode = 2;
+		Game game = new Game();
+		game.Type("InputField1", "player1");
+		Assert.True(Engine.Click("Button1"));
+		Assert.True(Engine.RunUntil(() => Http.sid != "", 2000));
+		game.server.Sessions.Clear();
+		Engine.RunUntil(() => game.IsOpen("Ctrl_Home") || game.Text("Textloading") == "登录失败", 2000);
+		Assert.False(game.IsOpen("Ctrl_Home"));
+		Assert.Equal("登录失败", game.Text("Textloading"));
 	}
 
 	[Fact]
