@@ -38,6 +38,9 @@ namespace hotfix
                 GData.newEmploylist.RemoveAt(0);
                 emply.initTable();//获取资源
 
+                // The icon of the job shown before goes first.
+                while (IconGroup.transform.childCount > 0)
+                    GameObject.DestroyImmediate(IconGroup.transform.GetChild(0).gameObject);
                 GameObject icon = Res.getGameObject("viewemploy", emply.table.Icon);
                 if (icon != null)
                 {

@@ -67,16 +67,22 @@ namespace hotfix
 
 		private void addEquipclick(SData_Equip equip) {
 			if (indexEquip != null) {
+				// Copied before the request, since the view may be closed or another item picked
+				// before the reply.
+				SData_Equip sendEquip = indexEquip;
+				int playeruid = GData.equipJobUID;
+				int pos = GData.equippos;
+				int playertid = GData.equipJobTID;
 				WWWForm form = new WWWForm ();
-				form.AddField ("equipid", indexEquip.UID);
-				form.AddField ("playerid", GData.equipJobUID);
-				form.AddField ("position", GData.equippos);
+				form.AddField ("equipid", sendEquip.UID);
+				form.AddField ("playerid", playeruid);
+				form.AddField ("position", pos);
 				Http.send (1301, form, (int ret, JsonData data) => {
 					// Read before AddEquip moves the item, so the hero who wore it before can
 					// still be found.
-					SData_Player playerup = GData.GetEquipUser(indexEquip);
-					GData.AddEquip(indexEquip.UID,GData.equipJobUID,GData.equippos);
-					GData.equip = indexEquip;
+					SData_Player playerup = GData.GetEquipUser(sendEquip);
+					GData.AddEquip(sendEquip.UID,playeruid,pos);
+					GData.equip = sendEquip;
 					indexEquip = null;
 					onOpen();
 					FSound.playSound ("sound", "soundzbchuan");
@@ -85,7 +91,7 @@ namespace hotfix
 					if (playerup != null) employEnd(playerup.UID);
 
 					// Reports the hero's new gear level to the new-player reward logic.
-					Logic_NewPlayerReward.changeEvent(2, new List<int> { GData.equipJobTID, Logic.getPlayerEquipLV(GData.equipJobTID) });
+					Logic_NewPlayerReward.changeEvent(2, new List<int> { playertid, Logic.getPlayerEquipLV(playertid) });
 				});
 			}
 		}

@@ -39,12 +39,12 @@ namespace hotfix{
         //每次界面打开 每次UI打开调用
         protected override void onOpen(){
             // newSLDlist is read as pairs of player id and gained mastery. A class that is not
-            // found gets a gain of 0. The x+1 read assumes the list has an even length.
+            // found gets a gain of 0.
             List<int> newl2 = new List<int>();
             for (var c = 0; c < GData.newSLDHerolist.Count; c++) {
                 var v1 = GData.newSLDHerolist[c];
                 int v21 = 0;
-                for (var x = 0; x < GData.newSLDlist.Count; x++) {
+                for (var x = 0; x + 1 < GData.newSLDlist.Count; x += 2) {
                     if (v1 == GData.newSLDlist[x])
                         v21 = GData.newSLDlist[x+1];
                 }

@@ -180,7 +180,7 @@ namespace hotfix {
             //说明改变
             this.Textuse.text = table.Describe;
             //技能
-            string[] skills = table.Skills.Split('|');
+            string[] skills = table.Skills.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
             if (skills.Length > 0)
             {
                 Table_Skill1 skillTable = TableData.getTableData("2ea92115ce8aa874eb6374a5f62c5b48", Convert.ToInt32(skills[0])) as Table_Skill1;

@@ -174,6 +174,8 @@ public class Ctrl_LvupSkill
 				ImageT1.gameObject.SetActive (false);
 				ImageT2.gameObject.SetActive (false);
 				ImageT3.gameObject.SetActive (false);
+				ImageJX.SetActive (false);
+				ImageTip.SetActive (false);
 			}
 		}
 

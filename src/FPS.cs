@@ -30,7 +30,7 @@ namespace hotfix {
                 m_FrameUpdate = 0;
                 //记录下此时的时间，作为参照  
                 m_LastUpdateShowTime = Time.realtimeSinceStartup;
-                fpstext = Mathf.Ceil(1 / Time.deltaTime).ToString();
+                fpstext = Mathf.Ceil(m_FPS).ToString();
             }
         }
     }

@@ -89,9 +89,9 @@ namespace hotfix
 				if (music.abname == abname && music.clipname == clipname)
 					return;
 				
-				// The old track is destroyed even when the new clip then fails to load, which
-				// leaves music pointing at a destroyed node.
+				// The old track is destroyed even when the new clip then fails to load.
 				music.Destroy ();
+				music = null;
 			}
 			
 			SoundNode sn = SoundNode.PlayName (abname, clipname, root, true, volume1);

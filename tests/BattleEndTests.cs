@@ -320,6 +320,8 @@ public class BattleEndTests
 	static void QuittingSettlesTheRunWithoutOpeningMapsBody()
 	{
 		Game game = new Game();
+		// A mastery gain equal to the hero's uid is still read as the gain.
+		game.server.Tables.Get(Tables.Map, 1).cells["JCSLD"] = "1";
 		game.Login();
 		Start(game);
 		game.Click("Buttonyszt");
@@ -328,7 +330,8 @@ public class BattleEndTests
 		Assert.True(game.IsOpen("Ctrl_Win"));
 		Leave(game);
 		Assert.Equal(new[] { 0, 0 }, new[] { 3, 5 }.Select(id => game.server.Account.tasks.Find(k => k.ID == id).done));
-		Assert.Equal(20, game.server.Account.playerlist[0].sld);
+		Assert.Equal(1, game.server.Account.playerlist[0].sld);
+		Assert.True(game.Shows("herolvupNode1"));
 		Assert.Equal(28, game.server.Account.user.energy);
 		Assert.Equal(28, GData.user.energy);
 		Assert.Single(GData.maplist);

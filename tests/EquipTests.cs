@@ -1,5 +1,6 @@
 using GameServer;
 using hotfix;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -58,6 +59,15 @@ public class EquipTests
 		// Opened from the hero list, it goes back there.
 		game.Click("View_Equip/Buttonclose");
 		Assert.True(game.IsOpen("Ctrl_Job"));
+
+		// Closed before the server answers: the item sent is the one worn.
+		game.Click("ButtonInfo");
+		game.Click("Equip1/Button1");
+		game.Click("equip104/Button1");
+		Assert.True(Engine.Click("View_EquipTip2/Button1"));
+		Assert.True(Engine.Click("View_EquipContrast/Buttonclose"));
+		game.Idle();
+		Assert.Equal(104, GData.playerlist[0].equiplist[0]);
 	}
 
 	[Fact]
