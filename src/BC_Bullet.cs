@@ -150,6 +150,7 @@ namespace hotfix
             }
 
             for (int i = 0; i < maxcount1; i++) {
+                if (invalid != 0) break;
                 // Wraps the cursor when the list has shrunk since the last frame.
                 if (pzindex >= count) pzindex = 0;
 
@@ -206,6 +207,8 @@ namespace hotfix
             Collider2D col2d;
             int layer;
             for (int i = 0; i < cdata.collisionList.Count; i++) {
+                // A shot that ended on an earlier collider hits nothing more.
+                if (invalid != 0) break;
                 col2d = cdata.collisionList[i];
                 layer = col2d.gameObject.layer;
                 if (layer == 10) {
@@ -373,6 +376,7 @@ namespace hotfix
         /// </summary>
         void remove()
         {
+            if (invalid != 0) return;
             invalid = 1;
             TriggerEvent(0);
 

@@ -43,14 +43,14 @@ namespace hotfix
 			// where MaxTime is in ms. State 3 fades out over t3.
 			if(state == 1){
 				usea += deltaTime/t1;
-				color.a = usea;
+				color.a = usea * a;
 				sr.color = color;
 				if(time >= t1) state = 2;
 			}else if(state == 2){
 				if(time >= bullet.property.MaxTime*0.001f - t3) state = 3;
 			}else if(state == 3){
 				usea -= deltaTime/t3;
-				color.a = usea;
+				color.a = usea * a;
 				sr.color = color;
 			}
 		}

@@ -119,7 +119,7 @@ namespace hotfix
                 // steeper one leaves through the top or bottom.
                 if (a2 >= a1)
                 {
-                    lineToPoint = new Vector2(w - halfdw, h + a1 * halfdh);
+                    lineToPoint = new Vector2(w - halfdw, h + a1 * halfdw);
                 }
                 else
                 {
@@ -130,7 +130,7 @@ namespace hotfix
             {
                 if (a2 >= a1)
                 {
-                    lineToPoint = new Vector2(w + halfdw, h + a1 * halfdh);
+                    lineToPoint = new Vector2(w + halfdw, h + a1 * halfdw);
                 }
                 else
                 {
@@ -141,7 +141,7 @@ namespace hotfix
             {
                 if (a2 >= a1)
                 {
-                    lineToPoint = new Vector2(w + halfdw, h - a1 * halfdh);
+                    lineToPoint = new Vector2(w + halfdw, h - a1 * halfdw);
                 }
                 else
                 {
@@ -152,7 +152,7 @@ namespace hotfix
             {
                 if (a2 >= a1)
                 {
-                    lineToPoint = new Vector2(w - halfdw, h - a1 * halfdh);
+                    lineToPoint = new Vector2(w - halfdw, h - a1 * halfdw);
                 }
                 else
                 {

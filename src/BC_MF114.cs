@@ -31,13 +31,14 @@ namespace hotfix
                 }
                 int rndcount = BattleRandom.randomCount(cfgpos.Count - 1);
                 // Index 0 is never removed, so the first slot always spawns. One slot is always
-                // dropped, and a second is dropped about half the time.
+                // dropped, and a second is dropped about half the time, while there is a slot
+                // past the first.
                 if (rndcount == 0) rndcount = 1;
-                cfgpos.RemoveAt(rndcount);
+                if (rndcount < cfgpos.Count) cfgpos.RemoveAt(rndcount);
                 if (BattleRandom.random100() > 50) {
                     rndcount = BattleRandom.randomCount(cfgpos.Count - 1);
                     if (rndcount == 0) rndcount = 1;
-                    cfgpos.RemoveAt(rndcount);
+                    if (rndcount < cfgpos.Count) cfgpos.RemoveAt(rndcount);
                 }
                 // The row sits below the screen at 0.7 of the height and faces up, at angle π/2.
                 float angle = Mathf.PI / 2f;

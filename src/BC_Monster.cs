@@ -517,8 +517,9 @@ namespace hotfix
                 MsgManager.WarnBattle(true, 15.9f);
                 for (int i = 0; i < BattleManager.instance.monsters.Count; i++)
                 {
-                    // Skips itself to avoid recursing into its own death.
-                    if (BattleManager.instance.monsters[i] == this) continue;
+                    // Skips itself, to avoid recursing into its own death, and those already dying or
+                    // removed.
+                    if (BattleManager.instance.monsters[i] == this || BattleManager.instance.monsters[i].invalid == 1 || BattleManager.instance.monsters[i].invalid == 2) continue;
                     BattleManager.instance.monsters[i].dead();
                 }
             }

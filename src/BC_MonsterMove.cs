@@ -489,7 +489,6 @@ namespace hotfix
 
         private void movePosition(float deltaTime)
         {
-            movetime -= deltaTime;
             // While invalid is 3, nothing moves, and state 1 only waits for Update.
             if (monster != null && monster.rb2D != null && monster.invalid == 0)
             {

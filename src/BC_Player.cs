@@ -287,6 +287,7 @@ namespace hotfix
 			if (hitMaterial != null) sr.material = hitMaterial;
 			FSound.playSound("sound", "sfx_piano");
 			animator.Play("zl");
+			usestate = 0;
 			isdead = false;
 			// Six seconds of immunity after revive; wudigo is the visual for it and Update
 			// destroys it when immunity ends.
@@ -300,8 +301,10 @@ namespace hotfix
 		
 		public void gamewin () {
 			animator.Play("zl");
+			usestate = 0;
 			isdead = false;
 			immunityTime = 15f;
+			if (wudigo != null) Object.Destroy(wudigo);
 			wudigo = Res.getGameObject("ysplayer", "wudi");
 			wudigo.transform.SetParent(go.transform);
 			wudigo.transform.localPosition = Vector3.zero;
@@ -490,6 +493,7 @@ namespace hotfix
 		
 		public void getSuperSkillEffect () {
 			superskilleffecttime = 2f;
+			if (superskilleffect != null) Object.Destroy(superskilleffect);
 			superskilleffect = Res.getGameObject("ysplayer", "RoleEffect");
 			superskilleffect.transform.SetParent(go.transform);
 			superskilleffect.transform.localPosition = Vector3.zero;

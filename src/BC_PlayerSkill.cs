@@ -411,12 +411,14 @@ namespace hotfix
 		public override void Update (float deltaTime)
 		{
 			base.Update (deltaTime);
-			// Spawns a shadow each time the player has walked more than V2 since the last one.
-			if (distance + usetable.V2 < player.movedistance) {
+			// Spawns a shadow each time the player has walked more than V2 since the last one,
+			// until the shot count or lifetime is spent.
+			if (!isInvalid() && distance + usetable.V2 < player.movedistance) {
 				distance = player.movedistance;
 				fscount--;
 				BattleManager.instance.createPlayerShadow(usetable);
 			}
+			if (isInvalid()) bgo.removeCom(this);
 		}
 	}
 	

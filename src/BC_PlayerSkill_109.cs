@@ -56,11 +56,15 @@ namespace hotfix
 					newfsangle = fsangle + xzangle;
 					launchBullet (newfsangle, 0, 0);
 					xzangle += xzgap;
-					// Flipping the step once the offset passes ±V1 makes the spread sway back
-					// instead of drifting further out.
-					if (xzangle > usetable.V1 || xzangle < -usetable.V1) 
+					// Turning the step toward the centre once the offset passes ±V1 makes the
+					// spread sway back instead of drifting further out.
+					if (xzangle > usetable.V1) 
 					{
-						xzgap = -xzgap;
+						xzgap = -Mathf.Abs(xzgap);
+					}
+					else if (xzangle < -usetable.V1)
+					{
+						xzgap = Mathf.Abs(xzgap);
 					}
 				}
 			}

@@ -31,8 +31,8 @@ namespace hotfix
 				return;
 			
 			// Walks backwards so a component that removes itself during its own update does not
-			// skip the next one.
-			for (int i = comlist.Count-1; i >= 0; i--) 
+			// skip the next one, and stops once a component has destroyed the object.
+			for (int i = comlist.Count-1; i >= 0 && !canremove; i--) 
 			{
 				comlist [i].FixedUpdate (deltaTime);
 			}
@@ -43,7 +43,7 @@ namespace hotfix
 			if (canremove) 
 				return;
 			
-			for (int i = comlist.Count-1; i >= 0; i--) 
+			for (int i = comlist.Count-1; i >= 0 && !canremove; i--) 
 			{
 				comlist [i].Update (deltaTime);
 			}		

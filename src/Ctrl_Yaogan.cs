@@ -126,7 +126,8 @@ namespace hotfix
 						bool isOk = false;
 						for (int i = 0, n = Input.touchCount; i <n; i++) {
 							lstouch = Input.GetTouch (i);
-							if (lstouch.fingerId != index.fingerId && lstouch.position.y > areamin && lstouch.position.y < areamax) {
+							// A finger already listed is not the new one.
+							if (lstouch.fingerId != index.fingerId && !touchlist.Exists(t => t.fingerId == lstouch.fingerId) && lstouch.position.y > areamin && lstouch.position.y < areamax) {
 								isOk = true;
 								touch = lstouch;
 								break;

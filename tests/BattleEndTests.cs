@@ -288,7 +288,11 @@ public class BattleEndTests
 		Kill(game, battle, 1005);
 		Assert.True(Engine.RunUntil(() => game.Shows("ButtonGetEquip"), 120));
 		game.Click("ButtonGetEquip");
+		// A monster still dying when the last one falls dies once.
+		Kill(game, battle, 1001);
+		int kills = battle.info.killCount, alive = battle.monsters.Count(m => m.invalid == 0);
 		Kill(game, battle, 1006);
+		Assert.Equal(kills + alive + 1, battle.info.killCount);
 		Assert.True(battle.info.win);
 		Assert.True(Engine.RunUntil(() => game.IsOpen("Ctrl_Win"), 1200));
 		Assert.Equal(battle.info.killCount.ToString(), game.Text("Textv2"));

@@ -130,6 +130,17 @@ public class BattleTests
 		drop.P3 = 50;
 		BattleManager battle = Start(game);
 		Keep(battle);
+
+		// A box off screen to the left, a little up: the pointer sits on the left side of the
+		// 500 by 200 inset screen, up by the line's slope times half its width.
+		Vector3 at = battle.player.go.transform.position;
+		battle.createItem(at.x - 1000, at.y + 100, 102001, null, 0);
+		Engine.Step(60);
+		GameObject arrow = Engine.Find("ItemArrow");
+		Vector3 box = arrow.transform.parent.position - battle.player.go.transform.position;
+		Vector3 pointer = arrow.transform.position - battle.player.go.transform.position;
+		Assert.Equal(-250f, pointer.x, 0);
+		Assert.Equal(box.y / -box.x * 250f, pointer.y, 0);
 		RunTo(battle, 25);
 		Assert.True(battle.player.property.Exp > 0);
 		Assert.True(battle.info.demoAddGold >= 5);
@@ -143,6 +154,10 @@ public class BattleTests
 	{
 		Game game = new Game();
 		game.Login();
+		// The gargoyles come as a column of one slot.
+		Table_MonsterFactory column = (Table_MonsterFactory)TableData.getTableData(TableNames.Table_MonsterFactory, 1004);
+		column.Model = 108;
+		column.Count = 1;
 		BattleManager battle = Start(game);
 		Keep(battle);
 		RunTo(battle, 9.9f);
@@ -150,6 +165,7 @@ public class BattleTests
 		Assert.InRange(battle.monsters.Count, 1, 20);
 		RunTo(battle, 19.9f);
 		Assert.DoesNotContain(battle.monsters, m => m.property.MFID == 1003);
+		Assert.Contains(battle.monsters, m => m.property.MFID == 1004);
 		RunTo(battle, 20.1f);
 		Assert.Equal(8, battle.monsters.Count(m => m.property.MFID == 1003));
 		Assert.Null(battle.info.boss);
@@ -203,6 +219,30 @@ public class BattleTests
 		Assert.True(Shoot(battle, slime).iskill);
 		Assert.Equal(kills + 1, battle.info.killCount);
 		Assert.Equal(0, Shoot(battle, slime).type);
+	}
+
+	[Fact]
+	public void AShotEndsOnItsFirstHitAndFadesInToItsAlpha() => Isolated.Run(AShotEndsOnItsFirstHitAndFadesInToItsAlphaBody);
+
+	static void AShotEndsOnItsFirstHitAndFadesInToItsAlphaBody()
+	{
+		Game game = new Game();
+		game.Login();
+		// The arrows fade in over 0.1 s to half alpha (effect 107).
+		((Table_Skill1)TableData.getTableData(TableNames.Table_Skill1, 1010001)).Effect = 107;
+		((Table_Bullet)TableData.getTableData(TableNames.Table_Bullet, 1001)).BData = "0.1,1,0.1,0.5";
+		BattleManager battle = Start(game);
+		Keep(battle);
+		BC_Monster a = Spawn(battle, 1005), b = Spawn(battle, 1005);
+		float hp = a.property.HP, alpha = 0;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			for (int i = 1; Engine.Find("bullet1001/body#" + i) != null; i++)
+				alpha = Mathf.Max(alpha, Engine.Find("bullet1001/body#" + i).GetComponent<SpriteRenderer>().color.a);
+			return a.property.HP < hp || b.property.HP < hp;
+		}, 300));
+		Assert.True(a.property.HP == hp || b.property.HP == hp);
+		Assert.InRange(alpha, 0.4f, 0.6f);
 	}
 
 	[Fact]
